@@ -1,0 +1,65 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+public class SubGradeData {
+	private int m_index;
+	private string m_imgPath;
+	private int m_checkNum;
+	private int m_percent;
+
+	private Dictionary<int, float> m_rewardList = new Dictionary<int, float>();
+	
+	public SubGradeData(int index, string imgPath, int checkNum, int percent, string reward)
+	{
+		m_index = index;
+		m_imgPath = imgPath;
+		m_checkNum = checkNum;
+		m_percent = percent;
+
+		// The reward string is comma-separated type=value pairs, e.g. "1=5,3=1". Pieces without
+		// '=' are skipped. A non-number throws, and a repeated type throws from Dictionary.Add.
+		// float.Parse uses the current culture.
+		string[] typecheck = reward.Split(',');
+
+		foreach(string item in typecheck)
+		{
+			string[] typevalue = item.Split('=');
+
+			if(typevalue.Length <= 1)
+			{
+				continue;
+			}
+
+			string type = typevalue[0];
+			string value = typevalue[1];
+			int typevalue1 = int.Parse(type);
+			float typevalue2 = float.Parse(value);
+			m_rewardList.Add(typevalue1, typevalue2);
+		}
+	}
+
+	public int index
+	{
+		get { return m_index; }
+	}
+	
+	public string imgPath
+	{
+		get { return m_imgPath; }
+	}
+
+	public int checkNum
+	{
+		get { return m_checkNum; }
+	}
+
+	public int percent
+	{
+		get { return m_percent; }
+	}
+
+	public Dictionary<int, float> rewardList
+	{
+		get { return m_rewardList; }
+	}
+}
