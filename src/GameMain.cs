@@ -1007,7 +1007,7 @@ public class GameMain : MonoBehaviour
             StartCoroutine(MakeScreenshotAndSaveGameData());
         }
 
-        GameEndPopup popup = Singleton<PopupManager>.instance.Show<GameEndPopup>(ignoreBackButton : false);
+        GameEndPopup popup = Singleton<PopupManager>.instance.Show<GameEndPopup>(enableBackBtn : false);
         popup.Init(type, index, gradeStr, subGrade, severancePay, prevPercent, nextPercent, CloseGameEnd);
         if (Singleton<GameManager>.instance.IsClearAchievement("achievement_retire_starter")
             && !Singleton<GameManager>.instance.IsAchievementUpdateOk("CgkIqbCA368QEAIQBA"))   // achievement_retire_starter
@@ -1083,7 +1083,7 @@ public class GameMain : MonoBehaviour
                 desc = Singleton<LocalizeManager>.instance.Get(string.Format("EventStoryCancelAnswer{0:00}", eventStoryData.index));
                 break;
         }
-        ResultPopup resultPopup = Singleton<PopupManager>.instance.Show<ResultPopup>(ignoreBackButton : false);
+        ResultPopup resultPopup = Singleton<PopupManager>.instance.Show<ResultPopup>(enableBackBtn : false);
         resultPopup.Init(type, retirementIndex, name, desc, gradeStr, subGrade, severancePay, prevPercent, nextPercent, CloseResultPopup);
     }
 
@@ -1205,7 +1205,7 @@ public class GameMain : MonoBehaviour
         // Experience is reset before the roll, so a failure still costs the experience spent.
         m_myPlayerInfo.ResetExp();
         Singleton<GameManager>.instance.ResetClickLowRankHardWorkCount();
-        PromotionPopup popup = Singleton<PopupManager>.instance.Show<PromotionPopup>(ignoreBackButton : false);
+        PromotionPopup popup = Singleton<PopupManager>.instance.Show<PromotionPopup>(enableBackBtn : false);
         int actionNum = UnityEngine.Random.Range(1, 1001);
         // Promotion needs at least 1 percent. After that, the percent times ten sets the cut on a
         // 1..1000 roll. For example, a promotionPercent of 30 passes on any roll up to 300, which
@@ -1433,7 +1433,7 @@ public class GameMain : MonoBehaviour
     {
         Singleton<GameManager>.instance.SetGamePause();
 
-        EventStoryPopup ticketPopup = Singleton<PopupManager>.instance.Show<EventStoryPopup>(ignoreBackButton : false);
+        EventStoryPopup ticketPopup = Singleton<PopupManager>.instance.Show<EventStoryPopup>(enableBackBtn : false);
         ticketPopup.Init(eventStoryIndex, charImgPath, OnClickShowEventStoryOk, OnClickShowEventStoryCancel);
         ticketPopup.SetGameEndCallback(ShowGameEnd);
     }

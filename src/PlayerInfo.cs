@@ -668,11 +668,11 @@ public class PlayerInfo {
 	}
 	
 	/// <summary>
-	/// Adds the value, so callers pass a negative amount. The balance floors at zero.
+	/// The balance floors at zero.
 	/// </summary>
 	public void MinusMoney(int value)
 	{
-		m_money += value;
+		m_money -= value;
 		
 		if(m_money < 0)
 		{
@@ -738,8 +738,8 @@ public class PlayerInfo {
 
 	public void MinusHP(int value)
 	{
-		// Like MinusMoney, callers pass a negative amount. HP floors at zero.
-		m_hp += value;
+		// HP floors at zero.
+		m_hp -= value;
 		
 		if(m_hp < 0)
 		{
