@@ -23,6 +23,8 @@ public static class Scenes
 		Builder.counts["ChangeLanguagePopup.btnLanguageArr"] = 15;
 		Builder.counts["ChangeLanguagePopup.btnLanguageLabelArr"] = 15;
 		Builder.counts["ChangeLanguagePopup.btnLanguageSelectedArr"] = 15;
+		Builder.counts["CollectionPopup.itemLabelArr"] = 24;
+		Builder.counts["CollectionPopup.newSpriteArr"] = 24;
 	}
 
 	/// <summary>The engine's scene loader: builds scene n and returns its name.</summary>
@@ -113,7 +115,9 @@ public static class Scenes
 		main.deskList = new System.Collections.Generic.List<Desk>();
 		for (int grade = 1; grade <= 12; grade++)
 		{
-			main.deskList.Add(Builder.Make<Desk>(office, string.Format("Desk{0:00}", grade)));
+			Desk desk = Builder.Make<Desk>(office, string.Format("Desk{0:00}", grade));
+			desk.grade = (eGrade)grade;
+			main.deskList.Add(desk);
 		}
 		main.characterList = new System.Collections.Generic.List<Character>();
 		for (int grade = 1; grade <= 11; grade++)

@@ -2,9 +2,12 @@ using UnityEngine;
 
 public static class UISpriteExtensions
 {
-	// Sizes the sprite to five times its source pixels.
+	// Sizes the sprite to five times its source pixels. With no atlas here, MakePixelPerfect keeps
+	// the current size, so that is the pixel size.
 	public static void MakePixelPerfect_x5(this UISprite sprite)
 	{
-		throw new System.NotImplementedException();
+		sprite.MakePixelPerfect();
+		sprite.width = sprite.width * 5;
+		sprite.height = sprite.height * 5;
 	}
 }

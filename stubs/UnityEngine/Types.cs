@@ -218,12 +218,19 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public float volume = 1f;
+		[SerializeField] private float m_volume = 1f;
 		public bool loop;
 		[NonSerialized] public AudioClip lastOneShot;
 		private bool m_playing;
 
 		public bool isPlaying { get { return m_playing; } }
+
+		/// <summary>Between 0 and 1, as in Unity.</summary>
+		public float volume
+		{
+			get { return m_volume; }
+			set { m_volume = Mathf.Clamp01(value); }
+		}
 
 		public void Play() { m_playing = clip != null; }
 
