@@ -38,6 +38,8 @@ public static class Builder
 			if (go.GetComponentInChildren<UILabel>(true) == null) Child(go, "Label").AddComponent<UILabel>();
 		}
 		if (c is UITweener) ((UITweener)c).enabled = false;
+		// No art: a sprite shows the name of its object until a script names it.
+		if (c is UISprite && string.IsNullOrEmpty(((UISprite)c).spriteName)) ((UISprite)c).spriteName = go.name;
 		if (type.Assembly == s_game) Fill(c);
 		return c;
 	}

@@ -18,7 +18,6 @@ public static class Scenes
 		Builder.counts["StartMenu.buildingList03"] = 2;
 		Builder.counts["Opening.charBack"] = 2;
 		Builder.counts["UITop.btnTPList"] = 5;
-		Builder.counts["GameMain.m_weatherEffectArr"] = 5;
 		Builder.counts["TutorialPopup.tutorialObjList"] = 11;
 		Builder.counts["ChangeLanguagePopup.btnLanguageArr"] = 15;
 		Builder.counts["ChangeLanguagePopup.btnLanguageLabelArr"] = 15;
@@ -95,7 +94,7 @@ public static class Scenes
 			Builder.Add<TweenAlpha>(back);
 			back.SetActive(false);
 		}
-		opening.versionLabel.text = string.Empty;
+		opening.clickLabel.gameObject.SetActive(false);
 	}
 
 	private static void BuildLoading()
@@ -137,6 +136,7 @@ public static class Scenes
 		main.secretaryChar.m_text = Builder.Make<UILabel>(main.secretaryChar.gameObject, "m_text");
 		Builder.Add<TweenPosition>(main.secretaryChar.m_text.gameObject);
 		Builder.Add<TweenAlpha>(main.secretaryChar.m_text.gameObject);
+		main.secretaryChar.m_text.gameObject.SetActive(false);
 
 		GameObject alertObj = Builder.Child(main.gameObject, "AlertObj");
 		Builder.Add<UISprite>(alertObj);
@@ -152,6 +152,11 @@ public static class Scenes
 			Builder.OnFinished(main.uiTop.btnTPList[i], main.uiTop, "OnFinishedClick" + topButtons[i]);
 		}
 		main.m_weatherEffectGroup = Builder.Child(main.gameObject, "m_weatherEffectGroup");
+		main.m_weatherEffectArr = new JEWeatherAnimation[5];
+		for (int i = 0; i < main.m_weatherEffectArr.Length; i++)
+		{
+			main.m_weatherEffectArr[i] = Builder.Make<JEWeatherAnimation>(main.m_weatherEffectGroup, string.Format("m_weatherEffectArr{0:00}", i + 1));
+		}
 		Builder.Fill(main);
 	}
 
@@ -193,7 +198,7 @@ public static class Scenes
 		Builder.Prefab<SoundManager>("Prefabs/SoundManager");
 		Type[] plain =
 		{
-			typeof(AdventureChargePopup), typeof(AdventureConfirmPopup), typeof(CollectionPopup), typeof(CommonPopup),
+			typeof(AdventureChargePopup), typeof(AdventureConfirmPopup), typeof(CommonPopup),
 			typeof(EventStoryPopup), typeof(FeverTimePopup), typeof(GameEndPopup), typeof(NotiPopup), typeof(PartTimeJobPopup),
 			typeof(PromotionFailPopup), typeof(PromotionPopup), typeof(PromotionSuccessPopup), typeof(RankingPopup),
 			typeof(ScreenShotPopup), typeof(SettingPopup), typeof(UpgradePopup), typeof(WaitingPopup), typeof(ChangeLanguagePopup),
@@ -203,6 +208,9 @@ public static class Scenes
 		AdventurePopup adventure = (AdventurePopup)PopupPrefab(typeof(AdventurePopup));
 		Builder.Add<TypewriterEffect>(adventure.descLabel01.gameObject);
 		Builder.Add<TypewriterEffect>(adventure.descLabel02.gameObject);
+
+		CollectionPopup collection = (CollectionPopup)PopupPrefab(typeof(CollectionPopup));
+		foreach (UISprite sprite in collection.newSpriteArr) sprite.spriteName = "New";
 
 		ResultPopup result = (ResultPopup)PopupPrefab(typeof(ResultPopup));
 		Builder.Add<TweenAlpha>(result.sharePopupObj);

@@ -1683,6 +1683,10 @@ public class GameMain : MonoBehaviour
             {
                 ShowGameEnd(eGameEndType.EventStoryFail, eventStoryIndex);
             }
+            else
+            {
+                Singleton<GameManager>.instance.SetGameResume();
+            }
         }
         else
         {
