@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using System.Globalization;
 
 /// <summary>
 /// One event story. rankType is an eRankType code; randomQuestioner is the 1-based coworker in
@@ -15,33 +14,13 @@ public class EventStoryData {
 	private Dictionary<int, float> m_okRewardList;
 	private Dictionary<int, float> m_cancelRewardList;
 
-	public EventStoryData(int index, int rankType, int randomQuestioner, string okReward, string cancelReward)
+	public EventStoryData(int index, int rankType, int randomQuestioner, Dictionary<int, float> okRewardList, Dictionary<int, float> cancelRewardList)
 	{
 		m_index = index;
 		m_rankType = rankType;
 		m_randomQuestioner = randomQuestioner;
-		m_okRewardList = ParseRewardList(okReward);
-		m_cancelRewardList = ParseRewardList(cancelReward);
-	}
-
-	// Comma-separated type=value pairs, e.g. "1=5,3=-100", read as SubGradeData reads its rewards.
-	private static Dictionary<int, float> ParseRewardList(string reward)
-	{
-		Dictionary<int, float> rewardList = new Dictionary<int, float>();
-
-		foreach(string item in reward.Split(','))
-		{
-			string[] typevalue = item.Split('=');
-
-			if(typevalue.Length <= 1)
-			{
-				continue;
-			}
-
-			rewardList.Add(int.Parse(typevalue[0], CultureInfo.InvariantCulture), float.Parse(typevalue[1], CultureInfo.InvariantCulture));
-		}
-
-		return rewardList;
+		m_okRewardList = okRewardList;
+		m_cancelRewardList = cancelRewardList;
 	}
 
 	public int index

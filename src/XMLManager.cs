@@ -52,12 +52,12 @@ public class XMLManager : Singleton<XMLManager>
 
 		foreach(XmlElement row in LoadRows("AdventureData"))
 		{
-			gameManager.AddAdventureData(new AdventureData(Int(row, "index"), Int(row, "retirementIndex"), Int(row, "requireMoney"), row.GetAttribute("successReward"), row.GetAttribute("failReward")));
+			gameManager.AddAdventureData(new AdventureData(Int(row, "index"), Int(row, "retirementIndex"), Int(row, "requireMoney"), RewardList(row, "successReward"), RewardList(row, "failReward")));
 		}
 
 		foreach(XmlElement row in LoadRows("EventStoryData"))
 		{
-			gameManager.AddEventStoryData(new EventStoryData(Int(row, "index"), Int(row, "rankType"), Int(row, "randomQuestioner"), row.GetAttribute("okReward"), row.GetAttribute("cancelReward")));
+			gameManager.AddEventStoryData(new EventStoryData(Int(row, "index"), Int(row, "rankType"), Int(row, "randomQuestioner"), RewardList(row, "okReward"), RewardList(row, "cancelReward")));
 		}
 
 		foreach(XmlElement row in LoadRows("OpeningStory"))
@@ -153,5 +153,25 @@ public class XMLManager : Singleton<XMLManager>
 	private float Float(XmlElement row, string name)
 	{
 		return float.Parse(row.GetAttribute(name), CultureInfo.InvariantCulture);
+	}
+
+	// Comma-separated type=value pairs, e.g. "2=300,16=5", read as SubGradeData reads its rewards.
+	private Dictionary<int, float> RewardList(XmlElement row, string name)
+	{
+		Dictionary<int, float> rewardList = new Dictionary<int, float>();
+
+		foreach(string item in row.GetAttribute(name).Split(','))
+		{
+			string[] typevalue = item.Split('=');
+
+			if(typevalue.Length <= 1)
+			{
+				continue;
+			}
+
+			rewardList.Add(int.Parse(typevalue[0], CultureInfo.InvariantCulture), float.Parse(typevalue[1], CultureInfo.InvariantCulture));
+		}
+
+		return rewardList;
 	}
 }
