@@ -102,6 +102,7 @@ public static class Program
 			n = int.Parse(who.Substring(hash + 1));
 			who = who.Substring(0, hash);
 		}
+		Engine.RunStarts();
 		foreach (MonoBehaviour mb in Find(who, method))
 		{
 			if (--n > 0) continue;

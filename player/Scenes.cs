@@ -87,6 +87,7 @@ public static class Scenes
 		opening.storyLabel = Builder.Make<UILabel>(opening.gameObject, "storyLabel");
 		Builder.Add<TypewriterEffect>(opening.storyLabel.gameObject);
 		Builder.Fill(opening);
+		opening.skipLabel.transform.parent = opening.btnSkip.transform;
 		foreach (GameObject back in opening.charBack)
 		{
 			Builder.Add<UISprite>(back);
@@ -116,6 +117,7 @@ public static class Scenes
 		{
 			Desk desk = Builder.Make<Desk>(office, string.Format("Desk{0:00}", grade));
 			desk.grade = (eGrade)grade;
+			desk.workPileSprite.gameObject.SetActive(false);
 			main.deskList.Add(desk);
 		}
 		main.characterList = new System.Collections.Generic.List<Character>();
@@ -126,6 +128,8 @@ public static class Scenes
 			character.grade = (eGrade)grade;
 			Builder.Fill(character);
 			DecorateCharacter(character);
+			// The icons show only when a state calls for them.
+			foreach (UISprite icon in new[] { character.helpSprite, character.eventSprite, character.sleepSprite, character.fireEffectSprite }) icon.gameObject.SetActive(false);
 			main.characterList.Add(character);
 		}
 		main.myCharcter = CharacterObject(office, "MyCharacter", 1).AddComponent<MyCharacter>();
@@ -158,6 +162,10 @@ public static class Scenes
 			main.m_weatherEffectArr[i] = Builder.Make<JEWeatherAnimation>(main.m_weatherEffectGroup, string.Format("m_weatherEffectArr{0:00}", i + 1));
 		}
 		Builder.Fill(main);
+		// Clear weather until the first roll says otherwise.
+		main.m_weatherGroup.SetActive(false);
+		main.m_weatherBackground.gameObject.SetActive(false);
+		main.m_weatherEffectGroup.SetActive(false);
 	}
 
 	// A character's object: its sprite (named after the grade's look), its frame animation and
@@ -234,6 +242,10 @@ public static class Scenes
 		}
 
 		ListPopup(typeof(SettingDetailPopup), typeof(SettingDetailItem));
+		// A credits row's two icons sit in its goldIcon group, shown only on title rows.
+		SettingDetailItem credit = ((GameObject)Resources.Load("Prefabs/SettingDetailItem")).GetComponent<SettingDetailItem>();
+		credit.goldIcon1.transform.parent = credit.goldIcon.transform;
+		credit.goldIcon2.transform.parent = credit.goldIcon.transform;
 		ListPopup(typeof(ShopPopup), typeof(ShopPopupItem));
 		ListPopup(typeof(TutorialViewPopup), typeof(TutorialViewItem));
 		ListPopup(typeof(UpgradeViewPopup), typeof(UpgradeViewItem));

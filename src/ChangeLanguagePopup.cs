@@ -161,9 +161,10 @@ public class ChangeLanguagePopup : UIBase
 			// names must equal those enum names.
 			if( currSceneName.Equals( eSceneType.GameMain.ToString() ) )
 			{
-				// In the main game the work count is reset and data saved before the reload
+				// In the main game the work in hand is dropped and data saved before the reload
 				// through the Loading scene, with main set as both previous and next scene.
 				Singleton<GameManager>.instance.myPlayerInfo.ResetCurrWorkCount();
+				Singleton<GameManager>.instance.SetWorkListStr( string.Empty );
 				
 				Singleton<GameManager>.instance.SaveGameData();
 				

@@ -384,6 +384,9 @@ public class Character : CharacterBase
 	/// </summary>
 	public void StartFeverTime()
 	{
+		// A pending event story ends with its icon, so its asker goes back to what it was doing.
+		this.EndEventStory();
+
 		if (this.m_rankType == eRankType.LowRank)
 		{
 			if (this.m_state == eState.Sleep || this.m_state == eState.SleepEmergency)

@@ -1993,6 +1993,7 @@ public class GameMain : MonoBehaviour
         string description = "Modified data at: " + DateTime.Now.ToString("MM/dd/yyyy H:mm:ss");
 
         GooglePlaySavedGamesManager.ActionGameSaveResult += ActionGameSaveResult;
+        Singleton<GameManager>.instance.SetWorkListStr(GetWorListStr());
         SA_Singleton<GooglePlaySavedGamesManager>.instance.CreateNewSnapshot(currentSaveName, description, Screenshot, Singleton<GameManager>.instance.GetSaveGameDataJSONStr(), TotalPlayedTime);
         Destroy(Screenshot);
     }

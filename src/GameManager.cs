@@ -1404,6 +1404,9 @@ public class GameManager : Singleton<GameManager>
 	public void SetNotiPopupCheck()
 	{
 		m_notiPopupCheck = true;
+		// Kept at once: the start menu can be left without any save.
+		PlayerPrefs.SetString("NotiPopupCheck", bool.TrueString);
+		PlayerPrefs.Save();
 	}
 	#endregion
 

@@ -963,6 +963,11 @@ public class UIBottom : MonoBehaviour {
             WaitingPopup waitingPopup = Singleton<PopupManager>.instance.Show<WaitingPopup>(false);
             waitingPopup.Init(Singleton<LocalizeManager>.instance.Get("PurchaseInProgressTitle"), Singleton<LocalizeManager>.instance.Get("PurchaseInProgressDesc"), TimeOutWaitingPopup);
         }
+        // Nothing to consume: a later consume (a shop purchase) must not refill the adventures.
+        else
+        {
+            AndroidInAppPurchaseManager.ActionProductConsumed -= OnProductConsumed;
+        }
     }
 
     private void OnProductConsumed(BillingResult result)

@@ -345,8 +345,7 @@ public class UITop : MonoBehaviour {
     {
         SoundManager.instance.PlayEffect(eEffectSoundType.TopButtonClick);
 
-        // The game is paused here, but the confirm callback only reports the game end and nothing
-        // here resumes it.
+        // The game is paused while the popup is open; a refusal resumes it, the ending keeps it.
         GameManager.instance.SetGamePause();
 
         btnTPList[2].enabled = true;
@@ -365,6 +364,13 @@ public class UITop : MonoBehaviour {
                 }
             }
         );
+        commonPopup.SetCloseCallback(() =>
+        {
+            if (!GameManager.instance.isGameEnd)
+            {
+                GameManager.instance.SetGameResume();
+            }
+        });
     }
 
     //========================================================================================================

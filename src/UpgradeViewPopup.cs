@@ -640,8 +640,8 @@ public class UpgradeViewPopup : UIBase
 			case (int)eUpgradeHPType.UpgradeHP:
 				// An HP upgrade raises both current and max HP by the same amount, so the player
 				// gains the new health immediately.
-				Singleton<GameManager>.instance.myPlayerInfo.AddHP(upgradeHPData.upgradeHP);
 				Singleton<GameManager>.instance.myPlayerInfo.AddMaxHP(upgradeHPData.upgradeHP);
+				Singleton<GameManager>.instance.myPlayerInfo.AddHP(upgradeHPData.upgradeHP);
 				break;
 			case (int)eUpgradeHPType.UpgradeHPChargeQuantity:
 				Singleton<GameManager>.instance.myPlayerInfo.AddHPChargeQuantity(upgradeHPData.upgradeHPChargeQuantity);

@@ -25,6 +25,8 @@ public class TypewriterEffect : MonoBehaviour
 		int count = System.Math.Min(m_fullText.Length, (int)((Time.time - m_startTime) * charsPerSecond + 0.0001f));
 		m_shownText = m_fullText.Substring(0, count);
 		m_label.text = m_shownText;
+		// Done typing: it removes itself, so callers can tell a finished label by the missing component.
+		if (count > 0 && count == m_fullText.Length) Destroy(this);
 	}
 
 	// Stopping (or destroying) it gives back the full text, unless a caller has set other text since.

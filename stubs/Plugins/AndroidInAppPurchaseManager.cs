@@ -2,6 +2,7 @@
 // be taken here, so every purchase answers unpaid, unless a test's own call to SetPaidForTest
 // makes it paid. Owned products are kept in <persistentDataPath>/Inventory.json.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Text.Json;
@@ -163,8 +164,15 @@ public class AndroidInAppPurchaseManager : SA_Singleton<AndroidInAppPurchaseMana
 		if (ActionProductPurchased != null) ActionProductPurchased(result);
 	}
 
+	// The store answers a consume later, not within the call.
 	public void consume(string sku)
 	{
+		StartCoroutine(Consume(sku));
+	}
+
+	private IEnumerator Consume(string sku)
+	{
+		yield return null;
 		GooglePurchaseTemplate owned = inventory.purchases.Find(p => p.SKU == sku);
 		BillingResult result;
 		if (!m_isConnected)

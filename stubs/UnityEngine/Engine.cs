@@ -303,7 +303,8 @@ namespace UnityEngine
 			CallMessage(mb, "OnDisable", null);
 		}
 
-		private static void RunStarts()
+		/// <summary>Runs Start on every script that has not started yet, as Unity does before it handles input.</summary>
+		public static void RunStarts()
 		{
 			while (s_pendingStart.Count > 0)
 			{
