@@ -837,13 +837,16 @@ public class Character : CharacterBase
     }
 
 	/// <summary>
-	/// Also clears the game-wide event flag and moves this character back to its own slot. Reset
-	/// and StartFeverTime therefore do both.
+	/// Also clears the game-wide event flag when this character was asking, and moves it back to
+	/// its own slot. Another asker's story (the player's own) stays open.
 	/// </summary>
 	private void ResetEventIcon()
 	{
+		if (this.m_isEventStory)
+		{
+			GameManager.instance.SetEventStory(false);
+		}
 		this.m_isEventStory = false;
-		GameManager.instance.SetEventStory(false);
 		this.eventSprite.gameObject.SetActive(false);
 
 		this.MoveToMyPosition();
