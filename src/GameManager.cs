@@ -793,9 +793,7 @@ public class GameManager : Singleton<GameManager>
 
 	public RetirementData GetRetirementData(int index)
 	{
-		RetirementData data;
-		m_retirementDataList.TryGetValue(index, out data);
-		return data;
+		return FindRow(m_retirementDataList, index);
 	}
 
 	public RetirementData GetRetirementData(eGameEndType type)
@@ -852,9 +850,7 @@ public class GameManager : Singleton<GameManager>
 
 	public GradeData GetGradeData(int grade)
 	{
-		GradeData data;
-		m_gradeDataList.TryGetValue(grade, out data);
-		return data;
+		return FindRow(m_gradeDataList, grade);
 	}
 
 	public GradeData GetMyGradeData()
@@ -892,9 +888,7 @@ public class GameManager : Singleton<GameManager>
 
 	public AdventureData GetAdventureData(int index)
 	{
-		AdventureData data;
-		m_adventureDataList.TryGetValue(index, out data);
-		return data;
+		return FindRow(m_adventureDataList, index);
 	}
 
 	/// <summary>
@@ -915,9 +909,7 @@ public class GameManager : Singleton<GameManager>
 
 	public EventStoryData GetEventStoryData(int index)
 	{
-		EventStoryData data;
-		m_eventStoryDataList.TryGetValue(index, out data);
-		return data;
+		return FindRow(m_eventStoryDataList, index);
 	}
 
 	/// <summary>
@@ -981,9 +973,7 @@ public class GameManager : Singleton<GameManager>
 
 	public TutorialTextData GetTutorialTextData(int index)
 	{
-		TutorialTextData data;
-		m_tutorialTextDataList.TryGetValue(index, out data);
-		return data;
+		return FindRow(m_tutorialTextDataList, index);
 	}
 
 	public int GetTutorialTextDataListCount()
@@ -993,9 +983,7 @@ public class GameManager : Singleton<GameManager>
 
 	public LicenceTextData GetLicenceTextData(int index)
 	{
-		LicenceTextData data;
-		m_licenceTextDataList.TryGetValue(index, out data);
-		return data;
+		return FindRow(m_licenceTextDataList, index);
 	}
 
 	public int GetLicenceTextDataCount()
@@ -1005,9 +993,7 @@ public class GameManager : Singleton<GameManager>
 
 	public ShopItemData GetShopItemData(int index)
 	{
-		ShopItemData data;
-		m_shopItemDataList.TryGetValue(index, out data);
-		return data;
+		return FindRow(m_shopItemDataList, index);
 	}
 
 	public ShopItemData GetShopItemData(string id)
@@ -1030,9 +1016,7 @@ public class GameManager : Singleton<GameManager>
 
 	public UpgradeWorkData GetUpgradeWorkData(int index)
 	{
-		UpgradeWorkData data;
-		m_upgradeWorkDataList.TryGetValue(index, out data);
-		return data;
+		return FindRow(m_upgradeWorkDataList, index);
 	}
 
 	public int GetUpgradeWorkDataListCount()
@@ -1042,9 +1026,7 @@ public class GameManager : Singleton<GameManager>
 
 	public UpgradeTalkingData GetUpgradeTalkingData(int index)
 	{
-		UpgradeTalkingData data;
-		m_upgradeTalkingDataList.TryGetValue(index, out data);
-		return data;
+		return FindRow(m_upgradeTalkingDataList, index);
 	}
 
 	public int GetUpgradeTalkingDataListCount()
@@ -1054,9 +1036,7 @@ public class GameManager : Singleton<GameManager>
 
 	public UpgradeHPData GetUpgradeHPData(int index)
 	{
-		UpgradeHPData data;
-		m_upgradeHPDataList.TryGetValue(index, out data);
-		return data;
+		return FindRow(m_upgradeHPDataList, index);
 	}
 
 	public int GetUpgradeHPDataListCount()
@@ -1066,14 +1046,20 @@ public class GameManager : Singleton<GameManager>
 
 	public UpgradeLeaderShipData GetUpgradeLeaderShipData(int index)
 	{
-		UpgradeLeaderShipData data;
-		m_upgradeLeaderShipDataList.TryGetValue(index, out data);
-		return data;
+		return FindRow(m_upgradeLeaderShipDataList, index);
 	}
 
 	public int GetUpgradeLeaderShipDataListCount()
 	{
 		return m_upgradeLeaderShipDataList.Count;
+	}
+
+	// A table row by its 1-based index, null when there is none.
+	private static T FindRow<T>(Dictionary<int, T> table, int index) where T : class
+	{
+		T data;
+		table.TryGetValue(index, out data);
+		return data;
 	}
 
 	public InitPlayerData initPlayerData

@@ -9,22 +9,7 @@ public class MenuJobsTests
 {
 	private static PlayerInfo Player { get { return GameManager.instance.myPlayerInfo; } }
 
-	private static bool IsOpen<T>() where T : UIBase
-	{
-		return PopupManager.instance.IsContainPopup<T>();
-	}
-
 	// The developer button's promotion, as many grades as asked.
-	private static void Promote(int grades)
-	{
-		for (int i = 0; i < grades; i++)
-		{
-			Tap("GameMain.OnClickUpgradeGrade");
-			Tap("PromotionSuccessPopup.OnClickOk");
-			while (IsOpen<TutorialPopup>()) Tap("TutorialPopup.Close");
-		}
-	}
-
 	// Opens one row of an upgrade list and confirms its purchase; back to the upgrade menu.
 	private static void BuyFirstRow(string list, int price)
 	{
@@ -49,7 +34,7 @@ public class MenuJobsTests
 		Tap("UpgradeViewItem.OnClickScrollViewItem");
 		Assert.Contains("Money short: 300", Screen());
 		Tap("CommonPopup.OnClickOk");
-		Assert.True(IsOpen<ShopPopup>());
+		Assert.True(TestSupport.IsOpen<ShopPopup>());
 		// Closing the shop goes back to the list.
 		Tap("ShopPopup.Close");
 		Assert.Contains("UpgradeViewPopup(Clone)/titleLabel: Work", Screen());
@@ -75,7 +60,7 @@ public class MenuJobsTests
 		Assert.Contains("Leadership Locked", Screen());
 		Tap("CommonPopup.OnClickOk");
 		Tap("UpgradePopup.Close");
-		Promote(5);
+		TestSupport.Promote(5, true);
 		Tap("UIBottom.OnClickUpgrade");
 		BuyFirstRow("OnClickLeaderShip", 1000);
 		Assert.Equal(new[] { 1, 130, 130 }, new[] { Player.upgradeLeaderShipCount, Player.hp, Player.maxHP });
@@ -134,7 +119,7 @@ public class MenuJobsTests
 	private static void PlayAdventure(int seed)
 	{
 		Tap("UIBottom.OnClickAdventure");
-		if (IsOpen<TutorialPopup>()) Tap("TutorialPopup.Close");
+		if (TestSupport.IsOpen<TutorialPopup>()) Tap("TutorialPopup.Close");
 		Roll(seed);
 		Tap("AdventureConfirmPopup.OnClickOk");
 		for (int i = 0; i < 4; i++) Tap("AdventurePopup.OnClickNext");
@@ -145,7 +130,7 @@ public class MenuJobsTests
 	public void AdventureRewardsOrEndsAndIsRechargedByAdOrTime()
 	{
 		string dir = BootOffice(1);
-		Promote(3);
+		TestSupport.Promote(3, true);
 		Tap("UIBottom.OnClickAdventure");
 		Tap("TutorialPopup.Close");
 		Assert.Contains("Adventures left: 3", Screen());
@@ -159,7 +144,7 @@ public class MenuJobsTests
 		Assert.Contains("subDescLabel: Money +300\\nEXP +5", Screen());
 		Assert.Equal(new[] { 300, 5 }, new[] { Player.money, Player.experience });
 		Tap("CommonPopup.OnClickOk");
-		Assert.False(IsOpen<AdventurePopup>() || IsOpen<AdventureConfirmPopup>());
+		Assert.False(TestSupport.IsOpen<AdventurePopup>() || TestSupport.IsOpen<AdventureConfirmPopup>());
 		PlayAdventure(1);
 		Tap("CommonPopup.OnClickOk");
 		PlayAdventure(1);
@@ -173,13 +158,13 @@ public class MenuJobsTests
 		// Buying goes through billing, which is unpaid here.
 		Assert.Contains("response: 6, message: Unpaid", Logged(() => Tap("AdventureChargePopup.OnClickBuy")));
 		Assert.Equal(0, Player.numOfPossibleAdventure);
-		Assert.True(IsOpen<AdventureChargePopup>() && !IsOpen<CommonPopup>());
+		Assert.True(TestSupport.IsOpen<AdventureChargePopup>() && !TestSupport.IsOpen<CommonPopup>());
 		// An ad charges one.
 		Tap("AdventureChargePopup.OnClickAD");
 		Assert.Contains("Your adventure count has been refilled.", Screen());
 		Tap("CommonPopup.OnClickOk");
 		Assert.Equal(1, Player.numOfPossibleAdventure);
-		Assert.False(IsOpen<AdventureChargePopup>());
+		Assert.False(TestSupport.IsOpen<AdventureChargePopup>());
 
 		RestartAfterRecharge(dir, "AdventureChargeTime");
 		Assert.Equal(2, Player.numOfPossibleAdventure);
@@ -187,7 +172,7 @@ public class MenuJobsTests
 
 		// A failed adventure ends the career.
 		PlayAdventure(4);
-		Assert.True(IsOpen<GameEndPopup>());
+		Assert.True(TestSupport.IsOpen<GameEndPopup>());
 		Assert.True(GameManager.instance.IsExistMyRetirement(20));
 		Assert.Empty(Engine.exceptions);
 	}
@@ -197,7 +182,7 @@ public class MenuJobsTests
 	{
 		string dir = BootOffice(1);
 		// From grade 4 a job can pay experience.
-		Promote(3);
+		TestSupport.Promote(3, true);
 		Tap("UIBottom.OnClickPartTimeJob");
 		Tap("TutorialPopup.Close");
 		Assert.Contains("The next job is ready 20 minutes later.", Screen());
@@ -209,7 +194,7 @@ public class MenuJobsTests
 		Roll(1);
 		Tap("CommonPopup.OnClickOk");
 		Assert.Equal(new[] { 5, 0, 1 }, new[] { Player.experience, Player.money, Player.partTimeJobCount });
-		Assert.False(IsOpen<PartTimeJobPopup>() || IsOpen<GameEndPopup>());
+		Assert.False(TestSupport.IsOpen<PartTimeJobPopup>() || TestSupport.IsOpen<GameEndPopup>());
 		Assert.DoesNotContain("m_btnPartTimeJopNewImg", Screen(true));
 
 		// Recharging: a countdown, and OK only closes.
@@ -217,7 +202,7 @@ public class MenuJobsTests
 		Wait(2f);
 		Assert.Contains("Next in 19:5", Screen());
 		Tap("PartTimeJobPopup.OnClickOk");
-		Assert.False(IsOpen<PartTimeJobPopup>() || IsOpen<CommonPopup>());
+		Assert.False(TestSupport.IsOpen<PartTimeJobPopup>() || TestSupport.IsOpen<CommonPopup>());
 		Assert.Equal(1, Player.partTimeJobCount);
 
 		RestartAfterRecharge(dir, "PartTimeJobChargeTime");
@@ -230,7 +215,7 @@ public class MenuJobsTests
 		// The company finds out about the second job.
 		Roll(8);
 		Tap("CommonPopup.OnClickOk");
-		Assert.True(IsOpen<GameEndPopup>());
+		Assert.True(TestSupport.IsOpen<GameEndPopup>());
 		Assert.True(GameManager.instance.IsExistMyRetirement((int)eGameEndType.TwoJob));
 		Assert.Empty(Engine.exceptions);
 	}
@@ -261,7 +246,7 @@ public class MenuJobsTests
 		Tap("ShopPopup.Close");
 
 		// No adventures left (at grade 12 none ends the career), and buying more refused too.
-		Promote(11);
+		TestSupport.Promote(11, true);
 		for (int i = 0; i < 3; i++)
 		{
 			PlayAdventure(4);
@@ -300,7 +285,7 @@ public class MenuJobsTests
 		Assert.Contains("descLabel: Thank you for your purchase!", Screen());
 		Tap("CommonPopup.OnClickOk");
 		Assert.Equal(3, Player.numOfPossibleAdventure);
-		Assert.False(IsOpen<AdventureChargePopup>() || IsOpen<WaitingPopup>());
+		Assert.False(TestSupport.IsOpen<AdventureChargePopup>() || TestSupport.IsOpen<WaitingPopup>());
 		Assert.Empty(Engine.exceptions);
 	}
 }

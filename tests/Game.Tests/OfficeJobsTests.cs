@@ -9,11 +9,6 @@ public class OfficeJobsTests
 	private static GameMain Main { get { return UnityEngine.Object.FindObjectOfType<GameMain>(); } }
 	private static PlayerInfo Me { get { return GameManager.instance.myPlayerInfo; } }
 
-	private static bool Open<T>() where T : UIBase
-	{
-		return PopupManager.instance.IsContainPopup<T>();
-	}
-
 	private static bool Asks(Character c)
 	{
 		return c.gameObject.activeInHierarchy && c.helpSprite.gameObject.activeSelf;
@@ -31,8 +26,8 @@ public class OfficeJobsTests
 		for (float t = 0f; t < seconds; t += 0.5f)
 		{
 			if (done()) return true;
-			if (Open<TutorialPopup>()) TestSupport.Tap("TutorialPopup.Close");
-			else if (Open<PromotionSuccessPopup>()) TestSupport.Tap("PromotionSuccessPopup.OnClickOk");
+			if (TestSupport.IsOpen<TutorialPopup>()) TestSupport.Tap("TutorialPopup.Close");
+			else if (TestSupport.IsOpen<PromotionSuccessPopup>()) TestSupport.Tap("PromotionSuccessPopup.OnClickOk");
 			else if (take != null && !GameManager.instance.isGamePause)
 			{
 				foreach (Character c in Main.characterList.Where(c => Asks(c) && take(c)))
@@ -45,15 +40,6 @@ public class OfficeJobsTests
 		return done();
 	}
 
-	private static void Promote(int times)
-	{
-		for (int i = 0; i < times; i++)
-		{
-			TestSupport.Tap("GameMain.OnClickUpgradeGrade");
-			TestSupport.Tap("PromotionSuccessPopup.OnClickOk");
-		}
-	}
-
 	private static string Screen()
 	{
 		return TestSupport.Screen(true);
@@ -63,7 +49,7 @@ public class OfficeJobsTests
 	public void WorkTakenFromHigherGradesPaysAndTheDeskSpendsHPThatRecharges()
 	{
 		TestSupport.BootToGameMain(1);
-		Assert.True(PlayUntil(Open<TutorialPopup>, 12f));
+		Assert.True(PlayUntil(TestSupport.IsOpen<TutorialPopup>, 12f));
 		Assert.Contains("subTitleLabel: Help Requests", Screen());
 		TestSupport.Tap("TutorialPopup.Close");
 		Assert.True(PlayUntil(() => Main.characterList.Count(Asks) >= 4, 20f));
@@ -98,9 +84,9 @@ public class OfficeJobsTests
 	public void LowerGradesDozeWakeToWorkForThePlayerAndHardWorkCanAngerThem()
 	{
 		TestSupport.BootToGameMain(1);
-		Promote(5);
+		TestSupport.Promote(5);
 		Assert.Contains("gradeLabel: Deputy General Manager", Screen());
-		Assert.True(PlayUntil(() => Main.characterList.Any(c => c.sleepSprite.gameObject.activeSelf) && !Open<TutorialPopup>(), 20f));
+		Assert.True(PlayUntil(() => Main.characterList.Any(c => c.sleepSprite.gameObject.activeSelf) && !TestSupport.IsOpen<TutorialPopup>(), 20f));
 		Character sleeper = Main.characterList.First(c => c.sleepSprite.gameObject.activeSelf);
 		Assert.True((int)sleeper.grade < 6);
 		Desk desk = Main.deskList[(int)sleeper.grade - 1];
@@ -122,10 +108,10 @@ public class OfficeJobsTests
 		Assert.Equal(hp - 1, Me.hp);
 
 		// Every 30 such taps the juniors may revolt.
-		for (int i = 0; i < 600 && !Open<GameEndPopup>(); i++)
+		for (int i = 0; i < 600 && !TestSupport.IsOpen<GameEndPopup>(); i++)
 		{
 			TestSupport.Wait(0.6f);
-			if (Open<TutorialPopup>()) TestSupport.Tap("TutorialPopup.Close");
+			if (TestSupport.IsOpen<TutorialPopup>()) TestSupport.Tap("TutorialPopup.Close");
 			if (Me.hp < 20) TestSupport.Tap("GameMain.OnClickResetHP");
 			foreach (Character c in Main.characterList.Where(c => c.gameObject.activeInHierarchy && (int)c.grade < 6))
 			{
@@ -140,7 +126,7 @@ public class OfficeJobsTests
 	public void FullExperienceOpensTheScreeningAndSuccessMovesToTheNextDeskWithTheWork()
 	{
 		TestSupport.BootToGameMain(1);
-		Assert.True(PlayUntil(Open<PromotionPopup>, 200f, Any));
+		Assert.True(PlayUntil(TestSupport.IsOpen<PromotionPopup>, 200f, Any));
 		Assert.Contains("messageLabel: Promotion screening...", Screen());
 		Assert.True(GameManager.instance.isGamePause);
 		int work = Me.currWorkCount;
@@ -170,7 +156,7 @@ public class OfficeJobsTests
 	{
 		Me.AddExp(GameManager.instance.GetMyGradeData().experience - Me.experience);
 		Me.SetPromotionPercent(0f);
-		Assert.True(PlayUntil(() => Open<PromotionFailPopup>() || Open<GameEndPopup>(), 120f, Any));
+		Assert.True(PlayUntil(() => TestSupport.IsOpen<PromotionFailPopup>() || TestSupport.IsOpen<GameEndPopup>(), 120f, Any));
 		string title = Screen().Split('\n').First(l => l.Contains("Popup(Clone)/titleLabel: "));
 		return title.Substring(title.IndexOf(": ") + 2);
 	}
@@ -182,7 +168,7 @@ public class OfficeJobsTests
 		Assert.Equal("Internship Over", FailScreening());
 
 		TestSupport.BootToGameMain(2);
-		Promote(1);
+		TestSupport.Promote(1);
 		Assert.Equal("Promotion Failed", FailScreening());
 		Assert.Equal(1, Me.promotionFailCount);
 		TestSupport.Tap("PromotionFailPopup.OnClickOk");
@@ -190,7 +176,7 @@ public class OfficeJobsTests
 		Assert.Equal("Contract Not Renewed", FailScreening());
 
 		TestSupport.BootToGameMain(2);
-		Promote(2);
+		TestSupport.Promote(2);
 		for (int i = 1; i <= 2; i++)
 		{
 			Assert.Equal("Promotion Failed", FailScreening());
@@ -207,13 +193,13 @@ public class OfficeJobsTests
 	{
 		TestSupport.BootToGameMain(2);
 		// The ninth finished work of a new career brings the fever tutorial, then the fever.
-		Assert.True(PlayUntil(() => Open<TutorialPopup>() && Screen().Contains("subTitleLabel: Fever Time"), 200f, c => c.grade <= eGrade.Employee));
+		Assert.True(PlayUntil(() => TestSupport.IsOpen<TutorialPopup>() && Screen().Contains("subTitleLabel: Fever Time"), 200f, c => c.grade <= eGrade.Employee));
 		TestSupport.Tap("TutorialPopup.Close");
-		Assert.True(Open<FeverTimePopup>());
+		Assert.True(TestSupport.IsOpen<FeverTimePopup>());
 		Assert.True(GameManager.instance.isGamePause);
 
 		TestSupport.Wait(6f);
-		Assert.False(Open<FeverTimePopup>());
+		Assert.False(TestSupport.IsOpen<FeverTimePopup>());
 		Assert.True(GameManager.instance.isFeverTime);
 		Assert.False(GameManager.instance.isGamePause);
 		string screen = Screen();
@@ -266,12 +252,12 @@ public class OfficeJobsTests
 		// With no adventure left the button offers the charge; after the refill it offers an adventure.
 		Me.MinusNumOfPossibleAdventure(Me.numOfPossibleAdventure);
 		TestSupport.Tap("UIBottom.OnClickAdventure");
-		Assert.True(Open<AdventureChargePopup>());
+		Assert.True(TestSupport.IsOpen<AdventureChargePopup>());
 		TestSupport.Tap("AdventureChargePopup.Close");
 		TestSupport.Tap("GameMain.OnClickResetAdventure");
 		Assert.Equal(GameManager.instance.initPlayerData.numOfPossibleAdventure, Me.numOfPossibleAdventure);
 		TestSupport.Tap("UIBottom.OnClickAdventure");
-		Assert.True(Open<AdventureConfirmPopup>());
+		Assert.True(TestSupport.IsOpen<AdventureConfirmPopup>());
 		Assert.Empty(Engine.exceptions);
 	}
 }

@@ -20,15 +20,6 @@ public class ServiceJobsTests
 	}
 
 	// The developer button's promotion, as many grades as asked.
-	private static void Promote(int grades)
-	{
-		for (int i = 0; i < grades; i++)
-		{
-			Tap("GameMain.OnClickUpgradeGrade");
-			Tap("PromotionSuccessPopup.OnClickOk");
-		}
-	}
-
 	// Waits for the first call for help and takes the work onto the player's desk.
 	private static void TakeHelp()
 	{
@@ -68,7 +59,7 @@ public class ServiceJobsTests
 		string dir = Engine.persistentDataPath;
 		// A promotion saves a snapshot, work in hand included; the money bought afterwards is not in it.
 		TakeHelp();
-		Promote(1);
+		TestSupport.Promote(1);
 		Tap("GameMain.OnClickBuyMoney");
 		OpenTop("OnClickSetting");
 		Tap("SettingPopup.OnClickLoad");
@@ -232,10 +223,10 @@ public class ServiceJobsTests
 	public void AchievementsAndScoresAreReportedWhenEarnedAndAgainOnceOnline()
 	{
 		BootToGameMain();
-		Promote(10);
+		TestSupport.Promote(10);
 		// Reaching the top grade offline reports nothing yet.
 		Engine.internetReachability = NetworkReachability.NotReachable;
-		Promote(1);
+		TestSupport.Promote(1);
 		Assert.Equal("CEO", Player.GetMyGradeName());
 		Assert.Empty(GooglePlayManager.unlockedAchievements);
 

@@ -26,16 +26,6 @@ public class StoryJobsTests
 		}
 	}
 
-	private static void Promote(int times)
-	{
-		for (int i = 0; i < times; i++)
-		{
-			TestSupport.Tap("GameMain.OnClickUpgradeGrade");
-			TestSupport.Tap("PromotionSuccessPopup.OnClickOk");
-			Program.Tap("TutorialPopup.Close");
-		}
-	}
-
 	// A start on a save with these entries, then the office.
 	private static void BootOnSave(int seed, params string[] keyValues)
 	{
@@ -111,7 +101,7 @@ public class StoryJobsTests
 		// four promotions and still open after them.
 		BootOnSave(70, StoriesLeft(9, 10, 11, 12));
 		Engine.CallMessage(Main, "StartEventStory", null);
-		Promote(4);
+		TestSupport.Promote(4, true);
 		Assert.Equal(45f, Gm.myPlayerInfo.promotionPercent);
 		// Story 9 twice: promotion -3 % each; the devil is rolled on every second refusal only.
 		Assert.Contains("subDescLabel: Promotion chance -3%", RefuseOwnStory());
@@ -159,7 +149,7 @@ public class StoryJobsTests
 	{
 		// Coworker 3 asks a manager (story 7); fever time comes before the answer.
 		BootOnSave(1, StoriesLeft(7));
-		Promote(4);
+		TestSupport.Promote(4, true);
 		Engine.CallMessage(Main, "StartEventStory", null);
 		Assert.Contains("Character03/eventSprite [", TestSupport.Screen(true));
 		Engine.CallMessage(Main, "StartFeverTime", null);
@@ -181,7 +171,7 @@ public class StoryJobsTests
 	public void CareerEndsThroughBothPopupsIntoANewCareer()
 	{
 		TestSupport.BootToGameMain(3);
-		Promote(3);
+		TestSupport.Promote(3, true);
 		// The back key: the go-home prompt, cancelled, until the early-leave ending.
 		int prompts = 0;
 		while (true)
@@ -258,7 +248,7 @@ public class StoryJobsTests
 		Assert.Equal(18, Gm.myPlayerInfo.level);
 
 		// At the top only voluntary retirement ends the career; refused, work goes on.
-		Promote(11);
+		TestSupport.Promote(11, true);
 		// Past the sleeping-coworker tutorial, which pauses and resumes on its own.
 		TestSupport.Wait(5f);
 		TestSupport.Tap("TutorialPopup.Close");

@@ -45,6 +45,22 @@ public static class TestSupport
 		Engine.Run(seconds);
 	}
 
+	public static bool IsOpen<T>() where T : UIBase
+	{
+		return PopupManager.instance.IsContainPopup<T>();
+	}
+
+	/// <summary>Promotes with GameMain's developer button, closing the success popup (and the tutorials it brings, if asked).</summary>
+	public static void Promote(int times, bool closeTutorials = false)
+	{
+		for (int i = 0; i < times; i++)
+		{
+			Tap("GameMain.OnClickUpgradeGrade");
+			Tap("PromotionSuccessPopup.OnClickOk");
+			while (closeTutorials && IsOpen<TutorialPopup>()) Tap("TutorialPopup.Close");
+		}
+	}
+
 	/// <summary>The player's look command: labels, and with all, sprites.</summary>
 	public static string Screen(bool all = false)
 	{
