@@ -2,8 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// The values a new career starts from. hpChargingTime is in seconds: every hpChargingTime
-/// seconds HP rises by hpChargeQuantity. touchHPConsume is negative, since PlayerInfo.MinusHP adds
-/// the value it is given.
+/// seconds HP rises by hpChargeQuantity. touchHPConsume is the HP a tap on the desk costs.
 /// </summary>
 public class InitPlayerData {
 	private int m_level;
