@@ -1,8 +1,8 @@
 // Stand-in for the Unity engine's player loop. The host (player/ or a test) loads scenes through
 // a loader it registers and runs frames of fixed game time; this class sends the scripts their
 // messages (Awake, OnEnable, Start, Update, OnDisable, OnDestroy, OnApplicationPause/Focus/Quit),
-// runs Invoke and coroutines, defers Destroy and LoadLevel to the end of the frame and clones
-// prefabs for Instantiate.
+// runs Invoke and coroutines, defers Destroy to the end of the frame and LoadLevel to the start of
+// the next frame, before its Updates, and clones prefabs for Instantiate.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -122,6 +122,7 @@ namespace UnityEngine
 			Time.frameCount = frameCount;
 			s_keysDown = s_keysNext;
 			s_keysNext = new HashSet<KeyCode>();
+			if (s_pendingLevel >= 0) LoadScene(s_pendingLevel);
 
 			RunStarts();
 			foreach (MonoBehaviour mb in ActiveBehaviours())
@@ -397,12 +398,6 @@ namespace UnityEngine
 				Object[] list = s_destroyQueue.ToArray();
 				s_destroyQueue.Clear();
 				foreach (Object obj in list) DestroyNow(obj);
-			}
-			if (s_pendingLevel >= 0)
-			{
-				int level = s_pendingLevel;
-				s_pendingLevel = -1;
-				LoadScene(level);
 			}
 		}
 

@@ -223,6 +223,36 @@ public class StoryJobsTests
 	}
 
 	[Fact]
+	public void AnEndingClosedWhileTheNoWorkCheckIsDuePaysOnceIntoARunningOffice()
+	{
+		TestSupport.BootToGameMain();
+		for (Engine.PressKey(KeyCode.Escape), Engine.Step(); !Gm.isGameEnd; Engine.PressKey(KeyCode.Escape), Engine.Step())
+		{
+			TestSupport.Tap("CommonPopup.OnClickCancel");
+		}
+		int severance = Gm.myPlayerInfo.money;
+		TestSupport.Tap("GameEndPopup.OnClickOk");
+		TestSupport.Tap("TutorialPopup.Close");
+		// The office's no-work check falls due, and would surely end, once the restart resumes.
+		Gm.ChangeRetirementPercent((int)eGameEndType.NoWork, 0f);
+		foreach (var field in new (string, object)[] { ("m_checkNoWork", true), ("m_totalHelpCount", 0), ("m_time", 11f), ("m_passTime", 10f) })
+		{
+			typeof(GameMain).GetField(field.Item1, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(Main, field.Item2);
+		}
+		Restart();
+		TestSupport.Wait(2f);
+		TestSupport.Tap("Opening.OnClickPercentUP");
+		TestSupport.Wait(5f);
+		TestSupport.Tap("PromotionSuccessPopup.OnClickOk");
+		TestSupport.Wait(2f);
+		Assert.Equal("GameMain", Application.loadedLevelName);
+		Assert.Contains("moneyLabel: " + severance, TestSupport.Screen());
+		Assert.False(Gm.isGameEnd || Gm.isGamePause);
+		PlayUntil(() => Main.characterList.Any(c => c.helpSprite.gameObject.activeInHierarchy), 30f);
+		Assert.Empty(Engine.exceptions);
+	}
+
+	[Fact]
 	public void EveryEndingTheOfficeRaisesReachesBothPopupsAndOnlyRetirementEndsTheTop()
 	{
 		TestSupport.BootToGameMain(1);
