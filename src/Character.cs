@@ -244,6 +244,8 @@ public class Character : CharacterBase
 	public void SetLowRankCompleteWork()
 	{
 		this.m_isWorking = false;
+		// A pending story keeps its state and timer; EndEventStory then picks StandBy.
+		if (this.m_state == eState.EventStory) return;
 
 		this.m_state = eState.StandBy;
 		

@@ -168,6 +168,26 @@ public class StoryJobsTests
 	}
 
 	[Fact]
+	public void AJuniorsStoryOutlastsItsDesksLastItem()
+	{
+		// Coworker 3, woken, works its desk; it asks a manager (story 7) before its last item is done.
+		BootOnSave(1, StoriesLeft(7));
+		TestSupport.Promote(4, true);
+		Character junior = Main.characterList[2];
+		Desk desk = Main.deskList[2];
+		PlayUntil(() => junior.sleepSprite.gameObject.activeInHierarchy);
+		TestSupport.Tap("Character03.OnClickCharacter");
+		PlayUntil(() => desk.m_workCount == 1, 60f);
+		TestSupport.Wait(6f);
+		Engine.CallMessage(Main, "StartEventStory", null);
+		PlayUntil(() => desk.m_workCount == 0, 5f);
+		Assert.Contains("Character03/eventSprite [", TestSupport.Screen(true));
+		TestSupport.Tap("Character03.OnClickCharacter");
+		Assert.Contains("EventStoryPopup(Clone)/titleLabel: Employee", TestSupport.Screen());
+		Assert.Empty(Engine.exceptions);
+	}
+
+	[Fact]
 	public void CareerEndsThroughBothPopupsIntoANewCareer()
 	{
 		TestSupport.BootToGameMain(3);
