@@ -141,6 +141,7 @@ public class GameMain : MonoBehaviour
         uiBottom.SetStartSubGradeCallback(StartSubGrade);
         uiTop.SetShowShopCallback(ShowShopPopup);
         uiTop.SetGameEndCallback(ShowGameEnd);
+        uiTop.SetAchievementClearCallback(AchievementClear);
 
         background.spriteName = string.Format("Background{0:00}", Singleton<GameManager>.instance.backgroundImgNum);
 

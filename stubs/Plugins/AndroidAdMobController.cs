@@ -1,7 +1,9 @@
 // Stand-in for the Android plugin's mobile ads controller (AndroidAdMobController) and its banner
-// (GoogleMobileAdBanner). No ad is fetched: banners only keep whether they are shown, and an
-// interstitial is "shown" as a printed line when the network is reachable.
+// (GoogleMobileAdBanner). No ad is fetched: a banner keeps whether it is shown, printed as a line,
+// and answers its load on a later frame; an interstitial is "shown" as a printed line. Both load
+// when the network is reachable and fail to load when it is not.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -55,12 +57,17 @@ public class LocalAdBanner : GoogleMobileAdBanner
 
 	public void Show()
 	{
+		if (m_isShown) return;
 		m_isShown = true;
+		Console.WriteLine("[Ads] A banner ad was shown (unit " + SA_Singleton<AndroidAdMobController>.instance.BannersUunitId + ").");
+		SA_Singleton<AndroidAdMobController>.instance.AnswerLoad(this);
 	}
 
 	public void Hide()
 	{
+		if (!m_isShown) return;
 		m_isShown = false;
+		Console.WriteLine("[Ads] A banner ad was hidden.");
 	}
 }
 
@@ -118,6 +125,19 @@ public class AndroidAdMobController : SA_Singleton<AndroidAdMobController>
 		if (banner == null) return;
 		banner.Hide();
 		m_banners.Remove(banner);
+	}
+
+	internal void AnswerLoad(GoogleMobileAdBanner banner)
+	{
+		StartCoroutine(AnswerLoadLater(banner));
+	}
+
+	private IEnumerator AnswerLoadLater(GoogleMobileAdBanner banner)
+	{
+		yield return null;
+		if (!m_banners.Contains(banner)) yield break;
+		Action<GoogleMobileAdBanner> answer = Application.internetReachability == NetworkReachability.NotReachable ? banner.OnFailedLoadingAction : banner.OnLoadedAction;
+		if (answer != null) answer(banner);
 	}
 
 	public void StartInterstitialAd()

@@ -183,6 +183,8 @@ public class ServiceJobsTests
 		Tap("TutorialPopup.Close");
 		Tap("PartTimeJobPopup.OnClickOk");
 		Assert.Equal(1, shown);
+		// The banner has loaded, so the interstitial's close does not build another.
+		Assert.Single(ads.banners);
 		Assert.Contains("Part-Time Job Done", Screen());
 		Tap("CommonPopup.OnClickOk");
 

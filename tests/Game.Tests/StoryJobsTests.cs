@@ -212,6 +212,7 @@ public class StoryJobsTests
 		Assert.Contains("percentLabel: Survival chance: 70% -> 75%", screen);
 
 		TestSupport.Tap("GameEndPopup.OnClickOk");
+		Assert.Contains("/EndText05 [EndText_en]", TestSupport.Screen(true));
 		TestSupport.Tap("TutorialPopup.Close");
 		screen = TestSupport.Screen();
 		Assert.Contains("ResultPopup(Clone)/titleLabel: Left Early", screen);
@@ -385,6 +386,7 @@ public class StoryJobsTests
 		}
 		Assert.Contains("GameEndPopup(Clone)/titleLabel: Secrets Leaked", TestSupport.Screen());
 		Assert.True(Gm.checkCompanySecretSpillEvent);
+		Assert.Contains("achievement_employers_secret", GooglePlayManager.unlockedAchievements);
 		Assert.Empty(Engine.exceptions);
 	}
 }
