@@ -59,8 +59,9 @@ public class LocalAdBanner : GoogleMobileAdBanner
 	{
 		if (m_isShown) return;
 		m_isShown = true;
-		Console.WriteLine("[Ads] A banner ad was shown (unit " + SA_Singleton<AndroidAdMobController>.instance.BannersUunitId + ").");
-		SA_Singleton<AndroidAdMobController>.instance.AnswerLoad(this);
+		AndroidAdMobController controller = SA_Singleton<AndroidAdMobController>.instance;
+		Console.WriteLine("[Ads] A banner ad was shown (unit " + controller.BannersUunitId + ").");
+		controller.StartCoroutine(controller.AnswerLoad(this));
 	}
 
 	public void Hide()
@@ -127,12 +128,7 @@ public class AndroidAdMobController : SA_Singleton<AndroidAdMobController>
 		m_banners.Remove(banner);
 	}
 
-	internal void AnswerLoad(GoogleMobileAdBanner banner)
-	{
-		StartCoroutine(AnswerLoadLater(banner));
-	}
-
-	private IEnumerator AnswerLoadLater(GoogleMobileAdBanner banner)
+	internal IEnumerator AnswerLoad(GoogleMobileAdBanner banner)
 	{
 		yield return null;
 		if (!m_banners.Contains(banner)) yield break;
