@@ -118,10 +118,9 @@ public class Character : CharacterBase
 		if (grade != null)
 		{
 			this.gradeStr = LocalizeManager.instance.Get(string.Format("GradeName{0:00}", grade.index));
+			this.m_helpMinTime = grade.helpMinTime;
+			this.m_helpMaxTime = grade.helpMaxTime;
 		}
-
-		this.m_helpMinTime = grade.helpMinTime;
-		this.m_helpMaxTime = grade.helpMaxTime;
 
 		this.m_state = state;
 		// m_isWorking remembers whether to return to Working after an event story ends.

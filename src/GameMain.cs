@@ -53,7 +53,7 @@ public class GameMain : MonoBehaviour
         m_myPlayerInfo = Singleton<GameManager>.instance.myPlayerInfo;
 
         // A saved grade higher than the desk count stops the rest of Awake. No ads, callbacks or
-        // characters are set up, and Start then indexes deskList with that grade.
+        // characters are set up, and Start stops at the same check.
         if (m_myPlayerInfo.grade > deskList.Count)
         {
             Debug.Log("GameMain:: Awake - my grade is Invalid. grade: " + m_myPlayerInfo.grade + ", desk List Count: " + deskList.Count);
@@ -121,6 +121,7 @@ public class GameMain : MonoBehaviour
     private void Start()
     {
         SoundManager.instance.PlayBGM(eSceneType.GameMain);
+        if (m_myPlayerInfo.grade > deskList.Count) return;
         // Grades are 1-based while desks are 0-based, so grade 1 uses deskList[0].
         m_myDesk = deskList[m_myPlayerInfo.grade - 1];
         RePositionCharacters();
@@ -211,7 +212,8 @@ public class GameMain : MonoBehaviour
                 m_isClickBackButton = true;
                 Singleton<GameManager>.instance.SetGamePause();
                 bool isGameEnd = Singleton<GameManager>.instance.CheckGameEnd(eGameEndType.EarlyLeaveWork, 16);
-                if (isGameEnd)
+                // ShowGameEnd ignores an early leave at grade 12, so the quit prompt shows instead.
+                if (isGameEnd && m_myPlayerInfo.grade != 12)
                 {
                     ShowGameEnd(eGameEndType.EarlyLeaveWork, 16);
                 }
@@ -2058,7 +2060,7 @@ public class GameMain : MonoBehaviour
             }
             if (m_bottomAD != null)
             {
-                m_bottomAD.Hide();
+                SA_Singleton<AndroidAdMobController>.instance.DestroyBanner(m_bottomAD.id);
             }
             m_bottomAD = SA_Singleton<AndroidAdMobController>.instance.CreateAdBanner(TextAnchor.LowerCenter, GADBannerSize.BANNER);
             m_bottomAD.Show();
@@ -2068,11 +2070,16 @@ public class GameMain : MonoBehaviour
             SA_Singleton<AndroidAdMobController>.instance.Init(BANNERS_UNITY_ID, INTERSTITIAL_UNITY_ID);
             if (m_bottomAD != null)
             {
-                m_bottomAD.Hide();
+                SA_Singleton<AndroidAdMobController>.instance.DestroyBanner(m_bottomAD.id);
             }
             m_bottomAD = SA_Singleton<AndroidAdMobController>.instance.CreateAdBanner(TextAnchor.LowerCenter, GADBannerSize.BANNER);
             m_bottomAD.Show();
         }
+        m_bottomAD.OnLoadedAction += OnLoadedAction;
+        m_bottomAD.OnFailedLoadingAction += OnFailedLoadingAction;
+        m_bottomAD.OnOpenedAction += OnOpenedAction;
+        m_bottomAD.OnClosedAction += OnClosedAction;
+        m_bottomAD.OnLeftApplicationAction += OnLeftApplicationAction;
     }
 
     private void OnInterstitialFailedLoading()
@@ -2152,12 +2159,14 @@ public class GameMain : MonoBehaviour
                 {
                     return;
                 }
+                m_weatherGroup.gameObject.SetActive(true);
                 m_weatherBackground.gameObject.SetActive(true);
                 m_weatherBackground.spriteName = "CompanyWeatherRain";
                 for (int i = 0; i < m_weatherEffectArr.Length; i++)
                 {
                     m_weatherEffectArr[i].Init(eWeatherType.Rain, i);
                 }
+                m_weatherEffectGroup.gameObject.SetActive(true);
                 break;
             case 4:
                 m_weatherGroup.gameObject.SetActive(true);

@@ -53,6 +53,10 @@ public class ShopPopup : UIBase
         AndroidInAppPurchaseManager.ActionProductPurchased -= OnProductPurchased;
         AndroidInAppPurchaseManager.ActionProductConsumed -= OnProductConsumed;
         AndroidInAppPurchaseManager.ActionBillingSetupFinished -= OnBillingConnected;
+        AndroidInAppPurchaseManager.ActionRetrieveProducsFinished -= OnRetriveProductsFinised;
+        GooglePlayConnection.ActionConnectionResultReceived -= ActionConnectionResultReceived;
+        GooglePlayConnection.ActionPlayerConnected -= ActionPlayConnected;
+        GooglePlayConnection.ActionPlayerDisconnected -= ActionPlayDisConnected;
     }
 
     public void SetUITopRefreshCallback(UITopRefreshCallback callback)

@@ -18,7 +18,7 @@ public class SubGradeData {
 
 		// The reward string is comma-separated type=value pairs, e.g. "1=5,3=1". Pieces without
 		// '=' are skipped. A non-number throws, and a repeated type throws from Dictionary.Add.
-		// float.Parse uses the current culture.
+		// Values are read with the invariant culture, so "0.5" is a half on every device.
 		string[] typecheck = reward.Split(',');
 
 		foreach(string item in typecheck)
@@ -33,7 +33,7 @@ public class SubGradeData {
 			string type = typevalue[0];
 			string value = typevalue[1];
 			int typevalue1 = int.Parse(type);
-			float typevalue2 = float.Parse(value);
+			float typevalue2 = float.Parse(value, System.Globalization.CultureInfo.InvariantCulture);
 			m_rewardList.Add(typevalue1, typevalue2);
 		}
 	}

@@ -280,10 +280,8 @@ public class TutorialPopup : UIBase
 			}
 		}
 
-		// The title shows the page's first-line text instead of "Tutorial"; the subtitle is left
-		// unchanged.
-		titleLabel.text = Singleton< LocalizeManager >.instance.Get( string.Format( "TutorialText{0:00}_01", index ) );
-		titleShadowLabel.text = Singleton< LocalizeManager >.instance.Get( string.Format( "TutorialText{0:00}_01", index ) );
+		// The title stays "Tutorial"; the subtitle follows the page, as Init sets them.
+		subTitleLabel.text = Singleton< LocalizeManager >.instance.Get( string.Format( "TutorialText{0:00}", index ) );
 	}
 	#endregion
 

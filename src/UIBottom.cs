@@ -908,7 +908,7 @@ public class UIBottom : MonoBehaviour {
 
         DateTime adventureChargeTime = Singleton<GameManager>.instance.adventureChargeTime;
         TimeSpan ts = adventureChargeTime - DateTime.Now;
-        int second = ts.Minutes * 60 + ts.Seconds;
+        int second = (int)ts.TotalSeconds;
         Invoke("CheckAdventureTime", second);
     }
 
@@ -933,7 +933,7 @@ public class UIBottom : MonoBehaviour {
 
         DateTime partTimeJobChargeTime = Singleton<GameManager>.instance.partTimeJobChargeTime;
         TimeSpan ts = partTimeJobChargeTime - DateTime.Now;
-        int second = ts.Minutes * 60 + ts.Seconds;
+        int second = (int)ts.TotalSeconds;
         Invoke("CheckPartTimeJobTime", second);
     }
 
@@ -1238,8 +1238,8 @@ public class UIBottom : MonoBehaviour {
             break;
             case ShowResult.Skipped:
             {
-                Singleton<GameManager>.instance.SetPartTimeJobChargeTime();
-                Singleton<GameManager>.instance.SetIsCheckPartTimeJobTime(true);
+                Singleton<GameManager>.instance.SetAdventureADChargeTime();
+                Singleton<GameManager>.instance.SetIsCheckAdventureADTime(true);
 
                 if (m_adventureChargePopup != null)
                     m_adventureChargePopup.Hide();

@@ -106,7 +106,7 @@ public class UpgradePopup : UIBase
             PopupManager.instance.AddHistoryPopup(gameObject);
             Hide();
 
-            UpgradeViewPopup popup = PopupManager.instance.Show<UpgradeViewPopup>(false);
+            UpgradeViewPopup popup = PopupManager.instance.Show<UpgradeViewPopup>(true);
             popup.Init(eUpgradeButtonType.LeaderShip, m_refreshAction);
         }
     }

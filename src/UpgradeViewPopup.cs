@@ -289,9 +289,9 @@ public class UpgradeViewPopup : UIBase
 		// 좌우우좌/좌우우좌/좌우좌우
 		int directionIndex = UnityEngine.Random.Range(0, 4);
 
-		// Starts from the player's current max HP and adds each HP row's amount in turn, so the
-		// from and to numbers build on the live value.
-		int currentMaxHP = Singleton<GameManager>.instance.myPlayerInfo.maxHP;
+		// Starts from the initial max HP and adds each HP row's amount in turn, so each row shows
+		// the value before and after that step, as the work list does.
+		int currentMaxHP = Singleton<GameManager>.instance.initPlayerData.hp;
 
 		int length = Singleton<GameManager>.instance.GetUpgradeHPDataListCount ();
 		for(int i=0; i<length; ++i)
@@ -336,7 +336,7 @@ public class UpgradeViewPopup : UIBase
 		// 좌우우좌/좌우우좌/좌우좌우
 		int directionIndex = UnityEngine.Random.Range(0, 4);
 
-		// Leadership HP rows accumulate from the current max HP, the same way as the health path.
+		// Leadership HP rows accumulate from the current max HP.
 		int currentMaxHP = Singleton<GameManager>.instance.myPlayerInfo.maxHP;
 
 		int length = Singleton<GameManager>.instance.GetUpgradeLeaderShipDataListCount ();

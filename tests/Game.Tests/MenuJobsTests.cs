@@ -49,6 +49,10 @@ public class MenuJobsTests
 
 		BuyFirstRow("OnClickHealth", 500);
 		Assert.Equal(new[] { 1, 120, 120 }, new[] { Player.upgradeHPCount, Player.hp, Player.maxHP });
+		// The bought row still reads its own step.
+		Tap("UpgradePopup.OnClickHealth");
+		Assert.Contains("Max HP 100 → 120", Screen());
+		Tap("UpgradeViewPopup.Close");
 		BuyFirstRow("OnClickTalking", 400);
 		Assert.Equal(1, Player.upgradeTalingCount);
 		Assert.Contains("Promotion 82%", Screen());
@@ -64,6 +68,12 @@ public class MenuJobsTests
 		Tap("UIBottom.OnClickUpgrade");
 		BuyFirstRow("OnClickLeaderShip", 1000);
 		Assert.Equal(new[] { 1, 130, 130 }, new[] { Player.upgradeLeaderShipCount, Player.hp, Player.maxHP });
+		// The back key leaves the leadership list for the upgrade menu, as it does the others.
+		Tap("UpgradePopup.OnClickLeaderShip");
+		Engine.PressKey(KeyCode.Escape);
+		Engine.Step();
+		Assert.Contains("UpgradePopup(Clone)/titleLabel: Upgrade", Screen());
+		Assert.False(TestSupport.IsOpen<UpgradeViewPopup>());
 		Assert.Empty(Engine.exceptions);
 	}
 
@@ -165,6 +175,10 @@ public class MenuJobsTests
 		Tap("CommonPopup.OnClickOk");
 		Assert.Equal(1, Player.numOfPossibleAdventure);
 		Assert.False(TestSupport.IsOpen<AdventureChargePopup>());
+		// A skipped video waits for the next adventure ad and leaves the part-time job alone.
+		Engine.CallMessage(UnityEngine.Object.FindObjectOfType<UIBottom>(), "ShowVideoADResultUnityAds_Adventure", new object[] { UnityEngine.Advertisements.ShowResult.Skipped });
+		Assert.True(GameManager.instance.isCheckAdventureADTime && !GameManager.instance.isCheckPartTimeJobTime);
+		Tap("CommonPopup.OnClickOk");
 
 		RestartAfterRecharge(dir, "AdventureChargeTime");
 		Assert.Equal(2, Player.numOfPossibleAdventure);

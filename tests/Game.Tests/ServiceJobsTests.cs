@@ -172,7 +172,12 @@ public class ServiceJobsTests
 	[Fact]
 	public void BannerShowsUnlessNoAdsIsBoughtAndInterstitialsFollowRetirementAndStandInForVideos()
 	{
-		BootToGameMain(10);
+		// Offline, the office's first banner fails to load.
+		Boot(10);
+		Engine.internetReachability = NetworkReachability.NotReachable;
+		Engine.LoadScene(3);
+		Engine.Step();
+		Engine.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 		AndroidAdMobController ads = SA_Singleton<AndroidAdMobController>.instance;
 		int shown = 0;
 		ads.OnInterstitialOpened += () => shown++;
@@ -183,8 +188,8 @@ public class ServiceJobsTests
 		Tap("TutorialPopup.Close");
 		Tap("PartTimeJobPopup.OnClickOk");
 		Assert.Equal(1, shown);
-		// The banner has loaded, so the interstitial's close does not build another.
-		Assert.Single(ads.banners);
+		// The interstitial's close puts a new banner in the failed one's place.
+		int banner = Assert.Single(ads.banners).id;
 		Assert.Contains("Part-Time Job Done", Screen());
 		Tap("CommonPopup.OnClickOk");
 
@@ -193,6 +198,8 @@ public class ServiceJobsTests
 		Engine.Step();
 		Tap("GameEndPopup.OnClickOk");
 		Assert.Equal(2, shown);
+		// That banner has loaded, so this close does not build another.
+		Assert.Equal(banner, Assert.Single(ads.banners).id);
 		Tap("TutorialPopup.Close");
 		Tap("ResultPopup.OnClickReStart");
 		Tap("CommonPopup.OnClickCancel");

@@ -305,6 +305,12 @@ public class StoryJobsTests
 		TestSupport.Tap("TutorialPopup.Close");
 		Engine.CallMessage(Main, "ShowGameEnd", new object[] { eGameEndType.NoWork, 3 });
 		Assert.False(Gm.isGameEnd || PopupManager.instance.IsContainPopup<GameEndPopup>());
+		// The back key's early leave is ignored too: it asks to leave work instead.
+		Gm.ChangeRetirementPercent(Gm.GetRetirementIndex(eGameEndType.EarlyLeaveWork, 16), 0f);
+		Engine.PressKey(KeyCode.Escape);
+		Engine.Step();
+		Assert.Contains("CommonPopup(Clone)/titleLabel: Leave Work", TestSupport.Screen());
+		TestSupport.Tap("CommonPopup.OnClickCancel");
 		TestSupport.Tap("UITop.OnClickVolunteer");
 		TestSupport.Tap("CommonPopup.OnClickCancel");
 		Assert.False(Gm.isGamePause);
