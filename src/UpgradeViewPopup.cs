@@ -515,8 +515,8 @@ public class UpgradeViewPopup : UIBase
 
 		if(Singleton<GameManager>.instance.myPlayerInfo.money < upgradeLeaderShipData.price)
 		{
-			// This path passes false to Show and does not push a history entry, unlike the other
-			// four paths.
+			Singleton<PopupManager>.instance.AddHistoryPopup(gameObject);
+
 			CommonPopup commonPopup = Singleton<PopupManager>.instance.Show<CommonPopup>(false);
 			string lackOfMessage = Singleton<LocalizeManager>.instance.Get("LackOfMoney") + (upgradeLeaderShipData.price - Singleton<GameManager>.instance.myPlayerInfo.money);
 			commonPopup.Init(Singleton<LocalizeManager>.instance.Get("LackOfMoneyTitle"), Singleton<LocalizeManager>.instance.Get("LackOfMoneyDesc"), lackOfMessage, OnClickShop, false, CommonPopup.ButtonType.Two);
@@ -524,6 +524,8 @@ public class UpgradeViewPopup : UIBase
 		}
 		else
 		{
+			Singleton<PopupManager>.instance.AddHistoryPopup(gameObject);
+
 			CommonPopup commonPopup = Singleton<PopupManager>.instance.Show<CommonPopup>(false);
 			string message = Singleton<LocalizeManager>.instance.Get("Price") + ": " + upgradeLeaderShipData.price;
 			commonPopup.Init(Singleton<LocalizeManager>.instance.Get("Purchase"), Singleton<LocalizeManager>.instance.Get("YouWantToBuy"), message, OnClickBuyLeaderShip, false, CommonPopup.ButtonType.Two);

@@ -16,8 +16,9 @@ public class MenuJobsTests
 		Tap("UpgradePopup." + list);
 		Tap("UpgradeViewItem.OnClickScrollViewItem");
 		Tap("CommonPopup.OnClickOk");
-		// The bought row shows as complete, without its price.
+		// The bought row shows as complete, without its price, and the list stays alone on screen.
 		Assert.DoesNotContain("Price : " + price + Environment.NewLine, Screen());
+		Assert.DoesNotContain("UpgradePopup(Clone)/titleLabel", Screen());
 		Tap("UpgradeViewPopup.Close");
 	}
 
