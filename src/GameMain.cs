@@ -492,9 +492,10 @@ public class GameMain : MonoBehaviour
         m_isStanbyReturn = false;
         if (!Singleton<GameManager>.instance.isFeverTime)
         {
-            // Overwork can end the game only when HP is gone while work is still in hand. HP is
-            // still charged afterward, even if that end was refused.
-            if ((m_myPlayerInfo.hp <= 0) && (m_myPlayerInfo.currWorkCount > 0))
+            // Overwork can end the game only when HP is gone while work is still in hand, and not
+            // while the item this tap finished has paused the game. HP is still charged afterward,
+            // even if that end was refused.
+            if ((m_myPlayerInfo.hp <= 0) && (m_myPlayerInfo.currWorkCount > 0) && !Singleton<GameManager>.instance.isGamePause)
             {
                 bool isGameEnd = Singleton<GameManager>.instance.CheckGameEnd(eGameEndType.OverWork, 8);
                 if (isGameEnd)

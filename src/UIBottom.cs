@@ -454,9 +454,8 @@ public class UIBottom : MonoBehaviour {
 
     private void EndPartTimeJob()
     {
-        if (m_UITopRefreshCallback != null)
-            m_UITopRefreshCallback();
-
+        // The job's popup resumes the game as it closes, so it closes before the top bar's refresh,
+        // which can pause the game again for a promotion; that refresh waits until no ending is rolled.
         Singleton<PopupManager>.instance.Close<PartTimeJobPopup>();
         m_partTimeJobPopup = null;
 
@@ -473,6 +472,9 @@ public class UIBottom : MonoBehaviour {
         }
         else
         {
+            if (m_UITopRefreshCallback != null)
+                m_UITopRefreshCallback();
+
             // 파트타임 스페셜 승진
             if (m_myPlayerInfo.subGrade == eSubGrade.None)
             {

@@ -202,13 +202,17 @@ public class MenuJobsTests
 		Tap("TutorialPopup.Close");
 		Assert.Contains("The next job is ready 20 minutes later.", Screen());
 		// The ad is shown (an interstitial here), then the reward.
+		Player.AddExp(GameManager.instance.GetMyGradeData().experience - 5);
 		Roll(14);
 		Tap("PartTimeJobPopup.OnClickOk");
 		Assert.Contains("subDescLabel: EXP +5", Screen());
-		// The two-job ending happens above 900.
+		// The two-job ending happens above 900. The experience brings the screening, with the game paused.
 		Roll(1);
 		Tap("CommonPopup.OnClickOk");
-		Assert.Equal(new[] { 5, 0, 1 }, new[] { Player.experience, Player.money, Player.partTimeJobCount });
+		Assert.True(TestSupport.IsOpen<PromotionPopup>() && GameManager.instance.isGamePause);
+		Wait(3f);
+		Tap("PromotionSuccessPopup.OnClickOk");
+		Assert.Equal(new[] { 5, 0, 0, 1 }, new[] { Player.grade, Player.experience, Player.money, Player.partTimeJobCount });
 		Assert.False(TestSupport.IsOpen<PartTimeJobPopup>() || TestSupport.IsOpen<GameEndPopup>());
 		Assert.DoesNotContain("m_btnPartTimeJopNewImg", Screen(true));
 

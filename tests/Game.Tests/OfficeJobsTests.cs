@@ -77,6 +77,16 @@ public class OfficeJobsTests
 		Assert.Contains("exStatusLabel: " + exp + "/10", screen);
 		Assert.Contains("hpStatusLabel: 100/100", screen);
 		Assert.DoesNotContain("DeskWork", screen);
+
+		// Out of HP, a tap that finishes an item and opens the screening is not also overwork.
+		Assert.True(PlayUntil(() => Me.currWorkCount >= 2, 30f, Any));
+		Me.AddExp(GameManager.instance.GetMyGradeData().experience - Me.experience - 1);
+		Me.MinusHP(Me.hp);
+		GameManager.instance.ChangeRetirementPercent(GameManager.instance.GetRetirementIndex(eGameEndType.OverWork, 8), 0f);
+		GameManager.instance.ChangeRetirementPercent(GameManager.instance.GetRetirementIndex(eGameEndType.CompanyFold, 10), 100f);
+		typeof(Desk).GetField("m_progress", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(Main.deskList[0], 1000f);
+		TestSupport.Tap("Desk01.OnClickDesk");
+		Assert.True(TestSupport.IsOpen<PromotionPopup>() && !GameManager.instance.isGameEnd);
 		Assert.Empty(Engine.exceptions);
 	}
 
