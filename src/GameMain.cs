@@ -7,8 +7,8 @@ public class GameMain : MonoBehaviour
 {
     private const float RETURN_MY_DESK_TIME = 0.5f;
     private const float CHECK_NO_WORK_TIME = 10f;
-    private const string BANNERS_UNITY_ID = "YOUR_ADMOB_BANNER_UNIT_ID";
-    private const string INTERSTITIAL_UNITY_ID = "YOUR_ADMOB_INTERSTITIAL_UNIT_ID";
+    private const string BANNER_UNIT_ID = "YOUR_ADMOB_BANNER_UNIT_ID";
+    private const string INTERSTITIAL_UNIT_ID = "YOUR_ADMOB_INTERSTITIAL_UNIT_ID";
 
     public UISprite background;
     public GameObject m_weatherGroup;
@@ -82,13 +82,13 @@ public class GameMain : MonoBehaviour
             if (SA_Singleton<AndroidAdMobController>.instance.IsInited)
             {
                 // The unit IDs are reapplied only if the controller holds different ones.
-                if (!SA_Singleton<AndroidAdMobController>.instance.BannersUunitId.Equals(BANNERS_UNITY_ID))
+                if (!SA_Singleton<AndroidAdMobController>.instance.BannersUunitId.Equals(BANNER_UNIT_ID))
                 {
-                    SA_Singleton<AndroidAdMobController>.instance.SetBannersUnitID(BANNERS_UNITY_ID);
+                    SA_Singleton<AndroidAdMobController>.instance.SetBannersUnitID(BANNER_UNIT_ID);
                 }
-                if (!SA_Singleton<AndroidAdMobController>.instance.InterstisialUnitId.Equals(INTERSTITIAL_UNITY_ID))
+                if (!SA_Singleton<AndroidAdMobController>.instance.InterstisialUnitId.Equals(INTERSTITIAL_UNIT_ID))
                 {
-                    SA_Singleton<AndroidAdMobController>.instance.SetInterstisialsUnitID(INTERSTITIAL_UNITY_ID);
+                    SA_Singleton<AndroidAdMobController>.instance.SetInterstisialsUnitID(INTERSTITIAL_UNIT_ID);
                 }
                 if (m_bottomAD == null)
                 {
@@ -98,7 +98,7 @@ public class GameMain : MonoBehaviour
             }
             else
             {
-                SA_Singleton<AndroidAdMobController>.instance.Init(BANNERS_UNITY_ID, INTERSTITIAL_UNITY_ID);
+                SA_Singleton<AndroidAdMobController>.instance.Init(BANNER_UNIT_ID, INTERSTITIAL_UNIT_ID);
                 if (m_bottomAD == null)
                 {
                     m_bottomAD = SA_Singleton<AndroidAdMobController>.instance.CreateAdBanner(TextAnchor.LowerCenter, GADBannerSize.BANNER);
@@ -146,11 +146,9 @@ public class GameMain : MonoBehaviour
 
         background.spriteName = string.Format("Background{0:00}", Singleton<GameManager>.instance.backgroundImgNum);
 
-        bool checkTimeAtGameEnd = Singleton<GameManager>.instance.CheckTimeAtGameEnd();
-        if (checkTimeAtGameEnd)
+        if (Singleton<GameManager>.instance.CheckTimeAtGameEnd())
         {
-            bool isGameEnd = Singleton<GameManager>.instance.CheckGameEnd(eGameEndType.LongTimeNoSee, 12);
-            if (isGameEnd)
+            if (Singleton<GameManager>.instance.CheckGameEnd(eGameEndType.LongTimeNoSee, 12))
             {
                 ShowGameEnd(eGameEndType.LongTimeNoSee, 12);
             }
@@ -211,9 +209,8 @@ public class GameMain : MonoBehaviour
                 // popup's close callback clears it.
                 m_isClickBackButton = true;
                 Singleton<GameManager>.instance.SetGamePause();
-                bool isGameEnd = Singleton<GameManager>.instance.CheckGameEnd(eGameEndType.EarlyLeaveWork, 16);
                 // ShowGameEnd ignores an early leave at grade 12, so the quit prompt shows instead.
-                if (isGameEnd && m_myPlayerInfo.grade != 12)
+                if (Singleton<GameManager>.instance.CheckGameEnd(eGameEndType.EarlyLeaveWork, 16) && m_myPlayerInfo.grade != (int)eGrade.Employer)
                 {
                     ShowGameEnd(eGameEndType.EarlyLeaveWork, 16);
                 }
@@ -266,8 +263,7 @@ public class GameMain : MonoBehaviour
             // coworker asking for help. It runs once, then stops until help is counted down again.
             if ((m_time > m_passTime) && (m_totalHelpCount <= 0))
             {
-                bool isGameEnd = Singleton<GameManager>.instance.CheckGameEnd(eGameEndType.NoWork, 3);
-                if (isGameEnd)
+                if (Singleton<GameManager>.instance.CheckGameEnd(eGameEndType.NoWork, 3))
                 {
                     ShowGameEnd(eGameEndType.NoWork, 3);
                 }
@@ -355,7 +351,7 @@ public class GameMain : MonoBehaviour
 
         // When offline, ad-reward flows are refused with a network popup and their charge popup is
         // closed. Retirement is exempt.
-        if (((Application.internetReachability == NetworkReachability.NotReachable)) && (type != ePopupADType.Retirement))
+        if ((Application.internetReachability == NetworkReachability.NotReachable) && (type != ePopupADType.Retirement))
         {
             Singleton<GameManager>.instance.SetGamePause();
             CommonPopup commonPopup = Singleton<PopupManager>.instance.Show<CommonPopup>();
@@ -497,14 +493,12 @@ public class GameMain : MonoBehaviour
             // even if that end was refused.
             if ((m_myPlayerInfo.hp <= 0) && (m_myPlayerInfo.currWorkCount > 0) && !Singleton<GameManager>.instance.isGamePause)
             {
-                bool isGameEnd = Singleton<GameManager>.instance.CheckGameEnd(eGameEndType.OverWork, 8);
-                if (isGameEnd)
+                if (Singleton<GameManager>.instance.CheckGameEnd(eGameEndType.OverWork, 8))
                 {
                     ShowGameEnd(eGameEndType.OverWork, 8);
                 }
             }
-            int touchHPConsume = Singleton<GameManager>.instance.myPlayerInfo.touchHPConsume;
-            Singleton<GameManager>.instance.myPlayerInfo.MinusHP(touchHPConsume);
+            Singleton<GameManager>.instance.myPlayerInfo.MinusHP(Singleton<GameManager>.instance.myPlayerInfo.touchHPConsume);
             uiTop.Refresh();
         }
     }
@@ -529,8 +523,7 @@ public class GameMain : MonoBehaviour
             // Here, zero HP alone is enough to trigger the overwork end, unlike on the own desk.
             if (m_myPlayerInfo.hp <= 0)
             {
-                bool isGameEnd = Singleton<GameManager>.instance.CheckGameEnd(eGameEndType.OverWork, 8);
-                if (isGameEnd)
+                if (Singleton<GameManager>.instance.CheckGameEnd(eGameEndType.OverWork, 8))
                 {
                     ShowGameEnd(eGameEndType.OverWork, 8);
                 }
@@ -543,8 +536,7 @@ public class GameMain : MonoBehaviour
             if (Singleton<GameManager>.instance.clickLowRankHardWorkCount >= Singleton<GameManager>.instance.etcData.lowRankEmployeeAngerCheckNum)
             {
                 Singleton<GameManager>.instance.ResetClickLowRankHardWorkCount();
-                bool isGameEnd = Singleton<GameManager>.instance.CheckGameEnd(eGameEndType.LowRankEmployeeAnger, 18);
-                if (isGameEnd)
+                if (Singleton<GameManager>.instance.CheckGameEnd(eGameEndType.LowRankEmployeeAnger, 18))
                 {
                     ShowGameEnd(eGameEndType.LowRankEmployeeAnger, 18);
                 }
@@ -554,8 +546,7 @@ public class GameMain : MonoBehaviour
         // Grade is 1-based. Grades past the desk list only move the character.
         if ((int)grade <= deskList.Count)
         {
-            Desk desk = deskList[(int)grade - 1];
-            desk.HardWorkLowRank();
+            deskList[(int)grade - 1].HardWorkLowRank();
         }
 
         uiTop.Refresh();
@@ -585,11 +576,11 @@ public class GameMain : MonoBehaviour
             return;
         }
         // 하위 등급의 일은 랭크 차이에 따른 가중치를 받지 않음
-        int middleWrokMoney = (1 + m_myPlayerInfo.upgradeLowRankAddMoney) * workCount;
-        int middleWorkExp = (1 + m_myPlayerInfo.upgradeLowRankAddExp) * workCount;
-        m_myPlayerInfo.AddMoney(middleWrokMoney);
-        CheckAddMoneyAchievement(middleWrokMoney);
-        m_myPlayerInfo.AddExp(middleWorkExp);
+        int lowRankWorkMoney = (1 + m_myPlayerInfo.upgradeLowRankAddMoney) * workCount;
+        int lowRankWorkExp = (1 + m_myPlayerInfo.upgradeLowRankAddExp) * workCount;
+        m_myPlayerInfo.AddMoney(lowRankWorkMoney);
+        CheckAddMoneyAchievement(lowRankWorkMoney);
+        m_myPlayerInfo.AddExp(lowRankWorkExp);
         // Character slots are 1-based by grade, like the desks.
         if (grade <= characterList.Count)
         {
@@ -598,8 +589,8 @@ public class GameMain : MonoBehaviour
             {
                 characterList[grade - 1].SetLowRankCompleteWork();
             }
-            characterList[grade-1].ShowGainMoneyAni(middleWrokMoney);
-            characterList[grade-1].ShowGainExpAni(middleWorkExp);
+            characterList[grade-1].ShowGainMoneyAni(lowRankWorkMoney);
+            characterList[grade-1].ShowGainExpAni(lowRankWorkExp);
         }
         uiTop.Refresh();
         // During fever time, money is paid but no promotion, fever or event check runs.
@@ -670,8 +661,7 @@ public class GameMain : MonoBehaviour
         {
             // A promotion moment can turn into the company-fold end instead. Promotion is shown
             // only if that end is not taken.
-            bool isGameEnd = Singleton<GameManager>.instance.CheckGameEnd(eGameEndType.CompanyFold, 10);
-            if (isGameEnd)
+            if (Singleton<GameManager>.instance.CheckGameEnd(eGameEndType.CompanyFold, 10))
             {
                 ShowGameEnd(eGameEndType.CompanyFold, 10);
             }
@@ -693,8 +683,7 @@ public class GameMain : MonoBehaviour
         }
         else
         {
-            bool isGameEnd = Singleton<GameManager>.instance.CheckGameEnd(eGameEndType.WorkMistake, 13);
-            if (isGameEnd)
+            if (Singleton<GameManager>.instance.CheckGameEnd(eGameEndType.WorkMistake, 13))
             {
                 ShowGameEnd(eGameEndType.WorkMistake, 13);
             }
@@ -721,8 +710,7 @@ public class GameMain : MonoBehaviour
         }
         
         SubGradeData salaryThiefData = Singleton<GameManager>.instance.GetSubGradeData(eSubGrade.SalaryThief);
-        bool check = m_notWorkCount % salaryThiefData.checkNum == 0;
-        if (check)
+        if (m_notWorkCount % salaryThiefData.checkNum == 0)
         {
             int actionNum = UnityEngine.Random.Range(1, 1001);
 
@@ -779,23 +767,23 @@ public class GameMain : MonoBehaviour
             return false;
         }
 
-        if (rankType != 3) // 동급
+        if (rankType != (int)eRankType.Equal) // 동급
         {
             return false;
         }
 
-        SubGradeData salaryThiefData = Singleton<GameManager>.instance.GetSubGradeData(subGrade);
+        SubGradeData subGradeData = Singleton<GameManager>.instance.GetSubGradeData(subGrade);
 
         bool check = false;
         if (subGrade == eSubGrade.Angel)
         {
             m_checkAngelCount++;
-            check = m_checkAngelCount % salaryThiefData.checkNum == 0;
+            check = m_checkAngelCount % subGradeData.checkNum == 0;
         }
         else if (subGrade == eSubGrade.Devil)
         {
             m_checkDevilCount++;
-            check = m_checkDevilCount % salaryThiefData.checkNum == 0;
+            check = m_checkDevilCount % subGradeData.checkNum == 0;
         }
         
         if (check)
@@ -804,7 +792,7 @@ public class GameMain : MonoBehaviour
 
             // This uses the same per-mille roll as the salary thief check. The angel and devil
             // counters advance separately, so each has its own checkNum cadence.
-            if (actionNum >= 1 && actionNum <= (salaryThiefData.percent * 10))
+            if (actionNum >= 1 && actionNum <= (subGradeData.percent * 10))
             {
                 return true;
             }
@@ -922,19 +910,19 @@ public class GameMain : MonoBehaviour
         foreach (int rewardType in subGradeData.rewardList.Keys)
         {
             rewardStr += "\n";
-            float rewardPercent = (float)subGradeData.rewardList[rewardType];
+            float rewardValue = subGradeData.rewardList[rewardType];
             switch ((eSubGradeRewardType)rewardType)
             {
                 case eSubGradeRewardType.None:
                     rewardStr = Singleton<LocalizeManager>.instance.Get("NoChange");
                     break;
                 case eSubGradeRewardType.PromotionPercentUp:
-                    rewardStr += string.Format(Singleton<LocalizeManager>.instance.Get("PromotionPercentUp"), rewardPercent);
-                    Singleton<GameManager>.instance.myPlayerInfo.AddPromotionPercent(rewardPercent);
+                    rewardStr += string.Format(Singleton<LocalizeManager>.instance.Get("PromotionPercentUp"), rewardValue);
+                    Singleton<GameManager>.instance.myPlayerInfo.AddPromotionPercent(rewardValue);
                     break;
                 case eSubGradeRewardType.PromotionPercentDown:
-                    rewardStr += string.Format(Singleton<LocalizeManager>.instance.Get("PromotionPercentDown"), rewardPercent);
-                    Singleton<GameManager>.instance.myPlayerInfo.MinusPromotionPercent(rewardPercent);
+                    rewardStr += string.Format(Singleton<LocalizeManager>.instance.Get("PromotionPercentDown"), rewardValue);
+                    Singleton<GameManager>.instance.myPlayerInfo.MinusPromotionPercent(rewardValue);
                     break;
                 case eSubGradeRewardType.SeverancePayDouble:
                     rewardStr += Singleton<LocalizeManager>.instance.Get("SeverancePayAdd") + " X2";
@@ -942,10 +930,10 @@ public class GameMain : MonoBehaviour
                     rewardStr += Singleton<LocalizeManager>.instance.Get("SeverancePayTripleDesc");
                     break;
                 case eSubGradeRewardType.PartTimeJobRewardUp:
-                    rewardStr += Singleton<LocalizeManager>.instance.Get("PartTimeJobWorkReward") + " +" + rewardPercent;
+                    rewardStr += Singleton<LocalizeManager>.instance.Get("PartTimeJobWorkReward") + " +" + rewardValue;
                     break;
                 case eSubGradeRewardType.RewardMoneyUp:
-                    rewardStr += Singleton<LocalizeManager>.instance.Get("RewardMoneyUp") + " +" + rewardPercent;
+                    rewardStr += Singleton<LocalizeManager>.instance.Get("RewardMoneyUp") + " +" + rewardValue;
                     break;
             }
         }
@@ -977,7 +965,7 @@ public class GameMain : MonoBehaviour
 
         // At the top grade, only voluntary retirement can end the game. Every other end type is
         // ignored once the player reaches grade 12.
-        if ((m_myPlayerInfo.grade == 12) && (type != eGameEndType.VolunteeredRetirement))
+        if ((m_myPlayerInfo.grade == (int)eGrade.Employer) && (type != eGameEndType.VolunteeredRetirement))
         {
             return;
         }
@@ -1054,8 +1042,7 @@ public class GameMain : MonoBehaviour
 
     private void CloseGameEnd(eGameEndType type, int index, float prevPercent, float nextPercent, string gradeStr, eSubGrade subGrade, int severancePay)
     {
-        bool isClear = Singleton<GameManager>.instance.GetTutorialCheck(11);
-        if (!isClear)
+        if (!Singleton<GameManager>.instance.GetTutorialCheck(11))
         {
             TutorialPopup popup = Singleton<PopupManager>.instance.Show<TutorialPopup>(false);
             popup.Init(11);
@@ -1069,7 +1056,7 @@ public class GameMain : MonoBehaviour
         // in OnInterstitialFailedLoading.
         ShowAD(ePopupADType.Retirement);
         RetirementData retirementData = Singleton<GameManager>.instance.GetRetirementData((int)type);
-        string name = Singleton<LocalizeManager>.instance.Get(string.Format("RetirementTitle{0:00}", retirementData.index));
+        string title = Singleton<LocalizeManager>.instance.Get(string.Format("RetirementTitle{0:00}", retirementData.index));
         string desc = Singleton<LocalizeManager>.instance.Get(string.Format("RetirementDesc{0:00}", retirementData.index));
 
         int retirementIndex = Singleton<GameManager>.instance.GetRetirementIndex(type, index);
@@ -1077,18 +1064,18 @@ public class GameMain : MonoBehaviour
         {
             case eGameEndType.AdventureFail:
                 AdventureData adventureData = Singleton<GameManager>.instance.GetAdventureData(index);
-                name = Singleton<LocalizeManager>.instance.Get(string.Format("AdventureTitle{0:00}", adventureData.index));
+                title = Singleton<LocalizeManager>.instance.Get(string.Format("AdventureTitle{0:00}", adventureData.index));
                 desc = Singleton<LocalizeManager>.instance.Get(string.Format("AdventureResultFail{0:00}", adventureData.index));
                 Singleton<PopupManager>.instance.Close<AdventurePopup>();
                 break;
             case eGameEndType.EventStoryFail:
                 EventStoryData eventStoryData = Singleton<GameManager>.instance.GetEventStoryData(index);
-                name = Singleton<LocalizeManager>.instance.Get(string.Format("EventStoryTitle{0:00}", eventStoryData.index));
+                title = Singleton<LocalizeManager>.instance.Get(string.Format("EventStoryTitle{0:00}", eventStoryData.index));
                 desc = Singleton<LocalizeManager>.instance.Get(string.Format("EventStoryCancelAnswer{0:00}", eventStoryData.index));
                 break;
         }
         ResultPopup resultPopup = Singleton<PopupManager>.instance.Show<ResultPopup>(enableBackBtn : false);
-        resultPopup.Init(type, retirementIndex, name, desc, gradeStr, subGrade, severancePay, prevPercent, nextPercent, CloseResultPopup);
+        resultPopup.Init(type, retirementIndex, title, desc, gradeStr, subGrade, severancePay, prevPercent, nextPercent, CloseResultPopup);
     }
 
     private void CloseResultPopup(eGameEndType type)
@@ -1102,15 +1089,15 @@ public class GameMain : MonoBehaviour
         // as the next scene.
         if (type == eGameEndType.VolunteeredRetirement)
         {
-            Singleton<GameManager>.instance.SetPrevSceneNum(3);
-            Singleton<GameManager>.instance.SetNextSceneNum(0);
-            Application.LoadLevel(0);
+            Singleton<GameManager>.instance.SetPrevSceneNum((int)eSceneType.GameMain);
+            Singleton<GameManager>.instance.SetNextSceneNum((int)eSceneType.StartMenu);
+            Application.LoadLevel((int)eSceneType.StartMenu);
         }
         else
         {
-            Singleton<GameManager>.instance.SetPrevSceneNum(3);
-            Singleton<GameManager>.instance.SetNextSceneNum(1);
-            Application.LoadLevel(2);
+            Singleton<GameManager>.instance.SetPrevSceneNum((int)eSceneType.GameMain);
+            Singleton<GameManager>.instance.SetNextSceneNum((int)eSceneType.Opening);
+            Application.LoadLevel((int)eSceneType.Loading);
         }
     }
     #endregion
@@ -1121,7 +1108,7 @@ public class GameMain : MonoBehaviour
     {
         bool isPromotion = false;
         GradeData gradeData = Singleton<GameManager>.instance.GetMyGradeData();
-        if (gradeData.index == 12)
+        if (gradeData.index == (int)eGrade.Employer)
         {
             return false;
         }
@@ -1152,9 +1139,8 @@ public class GameMain : MonoBehaviour
             int actionNum = UnityEngine.Random.Range(1, 1001);
             // The roll is out of 1000 and the threshold is the percent times ten, so the check
             // reads as per mille. For example, an eventStoryPercent of 5 gives a threshold of 50,
-            // a 50-in-1000 chance on each qualifying work count. The multiplier is
-            // CHECK_NO_WORK_TIME, so changing that constant also changes this probability.
-            if (actionNum >= 1 && actionNum <= (Singleton<GameManager>.instance.etcData.eventStoryPercent * CHECK_NO_WORK_TIME))
+            // a 50-in-1000 chance on each qualifying work count.
+            if (actionNum >= 1 && actionNum <= (Singleton<GameManager>.instance.etcData.eventStoryPercent * 10))
             {
                 isCheck = true;
             }
@@ -1163,9 +1149,7 @@ public class GameMain : MonoBehaviour
                 isCheck = false;
             }
         }
-        bool isEvent = !Singleton<GameManager>.instance.isEventStory && isCheck;
-
-        return isEvent;
+        return !Singleton<GameManager>.instance.isEventStory && isCheck;
     }
 
     /// <summary>
@@ -1175,7 +1159,7 @@ public class GameMain : MonoBehaviour
     private bool CheckFeverTime()
     {
         // 사장 은퇴 시에는 발생하지 않음
-        if (m_myPlayerInfo.grade == 12)
+        if (m_myPlayerInfo.grade == (int)eGrade.Employer)
         {
             return false;
         }
@@ -1192,9 +1176,8 @@ public class GameMain : MonoBehaviour
         {
             int actionNum = UnityEngine.Random.Range(1, 1001);
             // This uses the same per-mille scale as the event story roll. With a feverTimePercent
-            // of 3, the threshold is 30, so fever time starts on 30 of 1000 rolls. This also
-            // depends on CHECK_NO_WORK_TIME staying 10.
-            if (actionNum >= 1 && actionNum <= (Singleton<GameManager>.instance.etcData.feverTimePercent * CHECK_NO_WORK_TIME))
+            // of 3, the threshold is 30, so fever time starts on 30 of 1000 rolls.
+            if (actionNum >= 1 && actionNum <= (Singleton<GameManager>.instance.etcData.feverTimePercent * 10))
             {
                 return true;
             }
@@ -1214,7 +1197,7 @@ public class GameMain : MonoBehaviour
         // Promotion needs at least 1 percent. After that, the percent times ten sets the cut on a
         // 1..1000 roll. For example, a promotionPercent of 30 passes on any roll up to 300, which
         // is a 30 percent chance. Below 1 percent it always fails, whatever the roll.
-        bool isSuccess = (m_myPlayerInfo.promotionPercent >= 1f && (actionNum <= (m_myPlayerInfo.promotionPercent * CHECK_NO_WORK_TIME)));
+        bool isSuccess = (m_myPlayerInfo.promotionPercent >= 1f && (actionNum <= (m_myPlayerInfo.promotionPercent * 10)));
 
         if (isSuccess)
         {
@@ -1269,12 +1252,12 @@ public class GameMain : MonoBehaviour
         message += "\n";
         message += Singleton<GameManager>.instance.buyDoubleSeverancePay ? Singleton<LocalizeManager>.instance.Get("SeverancePayDouble") : Singleton<LocalizeManager>.instance.Get("SeverancePay");
         message += string.Format("{0} -> {1}", prevGradeSeverancePay, currGradeSeverancePay);
-        string subGradeDesc = Singleton<LocalizeManager>.instance.Get(string.Format("GradeDesc{0:00}", currGradeData.index));
-        popup.Init(Singleton<LocalizeManager>.instance.Get("PromotionSuccessTitle"), message, subGradeDesc, currGradeData.imgPath);
+        string gradeDesc = Singleton<LocalizeManager>.instance.Get(string.Format("GradeDesc{0:00}", currGradeData.index));
+        popup.Init(Singleton<LocalizeManager>.instance.Get("PromotionSuccessTitle"), message, gradeDesc, currGradeData.imgPath);
         popup.SetCloseCallback(ClosePromotionSuccessPopup);
         // Reaching grade 12 marks this achievement locally first. The unlock call is only sent if
         // the service has not already confirmed it.
-        if (m_myPlayerInfo.grade == 12)
+        if (m_myPlayerInfo.grade == (int)eGrade.Employer)
         {
             Singleton<GameManager>.instance.SetAchievementClear("achievement_im_emplyer", true);
             if (!Singleton<GameManager>.instance.IsAchievementUpdateOk("CgkIqbCA368QEAIQGw"))  // achievement_im_emplyer
@@ -1307,12 +1290,12 @@ public class GameMain : MonoBehaviour
         }
 
         // An intern's failed promotion ends the game at once.
-        if (m_myPlayerInfo.grade == 1) // 인턴사원 실패
+        if (m_myPlayerInfo.grade == (int)eGrade.Intern) // 인턴사원 실패
         {
             ShowGameEnd(eGameEndType.InternFail, 5);
             return;
         }
-        else if (m_myPlayerInfo.grade == 2)
+        else if (m_myPlayerInfo.grade == (int)eGrade.ContractEmployee)
         {
             m_myPlayerInfo.AddPromotionFailCount();
             // A contract employee has its own fail limit. Other grades use promotionFailCount, and
@@ -1415,8 +1398,7 @@ public class GameMain : MonoBehaviour
 
         if ((m_myPlayerInfo.hp <= 0) && (m_myPlayerInfo.currWorkCount > 0))
         {
-            bool isGameEnd = Singleton<GameManager>.instance.CheckGameEnd(eGameEndType.OverWork, 8);
-            if (isGameEnd)
+            if (Singleton<GameManager>.instance.CheckGameEnd(eGameEndType.OverWork, 8))
             {
                 ShowGameEnd(eGameEndType.OverWork, 8);
             }
@@ -1437,9 +1419,9 @@ public class GameMain : MonoBehaviour
     {
         Singleton<GameManager>.instance.SetGamePause();
 
-        EventStoryPopup ticketPopup = Singleton<PopupManager>.instance.Show<EventStoryPopup>(enableBackBtn : false);
-        ticketPopup.Init(eventStoryIndex, charImgPath, OnClickShowEventStoryOk, OnClickShowEventStoryCancel);
-        ticketPopup.SetGameEndCallback(ShowGameEnd);
+        EventStoryPopup eventStoryPopup = Singleton<PopupManager>.instance.Show<EventStoryPopup>(enableBackBtn : false);
+        eventStoryPopup.Init(eventStoryIndex, charImgPath, OnClickShowEventStoryOk, OnClickShowEventStoryCancel);
+        eventStoryPopup.SetGameEndCallback(ShowGameEnd);
     }
 
     private void OnClickShowEventStoryOk(int eventStoryIndex, string gradeName)
@@ -1462,7 +1444,7 @@ public class GameMain : MonoBehaviour
             {
                 resultRewardStr += "\n";
             }
-            float okRewardPercent = (float)data.okRewardList[okRewardType];
+            float okRewardValue = data.okRewardList[okRewardType];
 
             switch ((eOkRewardType)okRewardType)
             {
@@ -1471,29 +1453,29 @@ public class GameMain : MonoBehaviour
                     resultRewardStr = Singleton<LocalizeManager>.instance.Get("NoChange");
                     break;
                 case eOkRewardType.PromotionPercentUp:
-                    resultRewardStr += string.Format(Singleton<LocalizeManager>.instance.Get("PromotionPercentUp"), okRewardPercent);
-                    Singleton<GameManager>.instance.myPlayerInfo.AddPromotionPercent(okRewardPercent);
+                    resultRewardStr += string.Format(Singleton<LocalizeManager>.instance.Get("PromotionPercentUp"), okRewardValue);
+                    Singleton<GameManager>.instance.myPlayerInfo.AddPromotionPercent(okRewardValue);
                     break;
                 case eOkRewardType.PlusMoney:
-                    resultRewardStr += string.Format(Singleton<LocalizeManager>.instance.Get("PlusMoney"), (int)okRewardPercent);
-                    Singleton<GameManager>.instance.myPlayerInfo.AddMoney((int)okRewardPercent);
-                    CheckAddMoneyAchievement((int)okRewardPercent);
+                    resultRewardStr += string.Format(Singleton<LocalizeManager>.instance.Get("PlusMoney"), (int)okRewardValue);
+                    Singleton<GameManager>.instance.myPlayerInfo.AddMoney((int)okRewardValue);
+                    CheckAddMoneyAchievement((int)okRewardValue);
                     break;
                 case eOkRewardType.MinusMoney:
-                    resultRewardStr += string.Format(Singleton<LocalizeManager>.instance.Get("MinusMoney"), (int)okRewardPercent);
-                    Singleton<GameManager>.instance.myPlayerInfo.MinusMoney((int)okRewardPercent);
+                    resultRewardStr += string.Format(Singleton<LocalizeManager>.instance.Get("MinusMoney"), (int)okRewardValue);
+                    Singleton<GameManager>.instance.myPlayerInfo.MinusMoney((int)okRewardValue);
                     break;
                 case eOkRewardType.NoSalaryToPromotion:
                     resultRewardStr += Singleton<LocalizeManager>.instance.Get("NoSalaryToPromotion");
                     Singleton<GameManager>.instance.SetIsNoMoneyToPromotion(true);
                     break;
                 case eOkRewardType.PlusHP:
-                    resultRewardStr += string.Format(Singleton<LocalizeManager>.instance.Get("PlusHP"), (int)okRewardPercent);
-                    Singleton<GameManager>.instance.myPlayerInfo.AddHP((int)okRewardPercent); 
+                    resultRewardStr += string.Format(Singleton<LocalizeManager>.instance.Get("PlusHP"), (int)okRewardValue);
+                    Singleton<GameManager>.instance.myPlayerInfo.AddHP((int)okRewardValue); 
                     break;
                 case eOkRewardType.MinusHP:
-                    resultRewardStr += string.Format(Singleton<LocalizeManager>.instance.Get("MinusHP"), (int)okRewardPercent);
-                    Singleton<GameManager>.instance.myPlayerInfo.MinusHP((int)okRewardPercent);
+                    resultRewardStr += string.Format(Singleton<LocalizeManager>.instance.Get("MinusHP"), (int)okRewardValue);
+                    Singleton<GameManager>.instance.myPlayerInfo.MinusHP((int)okRewardValue);
                     break;
                 case eOkRewardType.BuyCar:
                     resultRewardStr += Singleton<LocalizeManager>.instance.Get("BuyCar");
@@ -1516,15 +1498,15 @@ public class GameMain : MonoBehaviour
                 case eOkRewardType.BuyLotto:
                     // The integer Range excludes its upper bound, so this yields 0..1000. Only 777
                     // wins, a 1-in-1001 chance.
-                    int percent = UnityEngine.Random.Range(0, 1001);
+                    int lottoNumber = UnityEngine.Random.Range(0, 1001);
                     // The localized answer for this event holds two texts split by '/'. The first
                     // is shown on a loss and the second on a win.
                     string[] messages = message.Split('/');
-                    if (percent != 777)
+                    if (lottoNumber != 777)
                     {
                         message = messages[0];
-                        resultRewardStr += string.Format(Singleton<LocalizeManager>.instance.Get("MinusMoney"), (int)okRewardPercent);
-                        Singleton<GameManager>.instance.myPlayerInfo.MinusMoney((int)okRewardPercent);
+                        resultRewardStr += string.Format(Singleton<LocalizeManager>.instance.Get("MinusMoney"), (int)okRewardValue);
+                        Singleton<GameManager>.instance.myPlayerInfo.MinusMoney((int)okRewardValue);
                     }
                     else
                     {
@@ -1532,10 +1514,10 @@ public class GameMain : MonoBehaviour
                         message = messages[1];
                         // The lotto prize is the configured amount times 1000. For example, 50
                         // pays 50000, while a loss only subtracts 50.
-                        resultRewardStr += string.Format(Singleton<LocalizeManager>.instance.Get("WinLotto"), ((int)okRewardPercent) * 1000);
-                        Singleton<GameManager>.instance.myPlayerInfo.AddMoney(((int)okRewardPercent) * 1000);
+                        resultRewardStr += string.Format(Singleton<LocalizeManager>.instance.Get("WinLotto"), ((int)okRewardValue) * 1000);
+                        Singleton<GameManager>.instance.myPlayerInfo.AddMoney(((int)okRewardValue) * 1000);
                         Singleton<GameManager>.instance.SetWinLotto(true);
-                        CheckAddMoneyAchievement(((int)okRewardPercent) * 1000);
+                        CheckAddMoneyAchievement(((int)okRewardValue) * 1000);
                         AchievementClear("achievement_win_lotto");
                     }
                     break;
@@ -1570,12 +1552,12 @@ public class GameMain : MonoBehaviour
                     Singleton<GameManager>.instance.RemoveEventStoryData(eventStoryIndex);
                     break;
                 case eOkRewardType.PromotionPercentDown:
-                    resultRewardStr += string.Format(Singleton<LocalizeManager>.instance.Get("PromotionPercentDown"), okRewardPercent);
-                    Singleton<GameManager>.instance.myPlayerInfo.MinusPromotionPercent(okRewardPercent);
+                    resultRewardStr += string.Format(Singleton<LocalizeManager>.instance.Get("PromotionPercentDown"), okRewardValue);
+                    Singleton<GameManager>.instance.myPlayerInfo.MinusPromotionPercent(okRewardValue);
                     break;
                 case eOkRewardType.ExpUp:
-                    resultRewardStr += string.Format(Singleton<LocalizeManager>.instance.Get("ExpUp"), (int)okRewardPercent);
-                    Singleton<GameManager>.instance.myPlayerInfo.AddExp((int)okRewardPercent);
+                    resultRewardStr += string.Format(Singleton<LocalizeManager>.instance.Get("ExpUp"), (int)okRewardValue);
+                    Singleton<GameManager>.instance.myPlayerInfo.AddExp((int)okRewardValue);
                     break;
                 case eOkRewardType.GoodIconBonus:
                     resultRewardStr += Singleton<LocalizeManager>.instance.Get("GoodIconBonus");
@@ -1635,7 +1617,7 @@ public class GameMain : MonoBehaviour
             {
                 resultRewardStr += "\n";
             }
-            float cancelRewardPercent = (float)data.cancelRewardList[cancelRewardType];
+            float cancelRewardValue = data.cancelRewardList[cancelRewardType];
 
             switch ((eCancelRewardType)cancelRewardType)
             {
@@ -1643,17 +1625,17 @@ public class GameMain : MonoBehaviour
                     resultRewardStr = Singleton<LocalizeManager>.instance.Get("NoChange");
                     break;
                 case eCancelRewardType.PromotionPercentDown:
-                    resultRewardStr += string.Format(Singleton<LocalizeManager>.instance.Get("PromotionPercentDown"), cancelRewardPercent);
-                    Singleton<GameManager>.instance.myPlayerInfo.MinusPromotionPercent(cancelRewardPercent);
+                    resultRewardStr += string.Format(Singleton<LocalizeManager>.instance.Get("PromotionPercentDown"), cancelRewardValue);
+                    Singleton<GameManager>.instance.myPlayerInfo.MinusPromotionPercent(cancelRewardValue);
                     break;
                 case eCancelRewardType.PlusMoney:
-                    resultRewardStr += string.Format(Singleton<LocalizeManager>.instance.Get("PlusMoney"), (int)cancelRewardPercent);
-                    Singleton<GameManager>.instance.myPlayerInfo.AddMoney((int)cancelRewardPercent);
-                    CheckAddMoneyAchievement((int)cancelRewardPercent);
+                    resultRewardStr += string.Format(Singleton<LocalizeManager>.instance.Get("PlusMoney"), (int)cancelRewardValue);
+                    Singleton<GameManager>.instance.myPlayerInfo.AddMoney((int)cancelRewardValue);
+                    CheckAddMoneyAchievement((int)cancelRewardValue);
                     break;
                 case eCancelRewardType.MinusMoney:
-                    resultRewardStr += string.Format(Singleton<LocalizeManager>.instance.Get("MinusMoney"), (int)cancelRewardPercent);
-                    Singleton<GameManager>.instance.myPlayerInfo.MinusMoney((int)cancelRewardPercent);
+                    resultRewardStr += string.Format(Singleton<LocalizeManager>.instance.Get("MinusMoney"), (int)cancelRewardValue);
+                    Singleton<GameManager>.instance.myPlayerInfo.MinusMoney((int)cancelRewardValue);
                     break;
                 case eCancelRewardType.GameEnd:
                     resultRewardStr += Singleton<LocalizeManager>.instance.Get("GameEnd");
@@ -1666,12 +1648,12 @@ public class GameMain : MonoBehaviour
                     Singleton<GameManager>.instance.myPlayerInfo.SetPromotionPercent(0);
                     break;
                 case eCancelRewardType.MinusHP:
-                    resultRewardStr += string.Format(Singleton<LocalizeManager>.instance.Get("MinusHP"), (int)cancelRewardPercent);
-                    Singleton<GameManager>.instance.myPlayerInfo.MinusHP((int)cancelRewardPercent);
+                    resultRewardStr += string.Format(Singleton<LocalizeManager>.instance.Get("MinusHP"), (int)cancelRewardValue);
+                    Singleton<GameManager>.instance.myPlayerInfo.MinusHP((int)cancelRewardValue);
                     break;
                 case eCancelRewardType.PromotionPercentUp:
-                    resultRewardStr += string.Format(Singleton<LocalizeManager>.instance.Get("PromotionPercentUp"), cancelRewardPercent);
-                    Singleton<GameManager>.instance.myPlayerInfo.AddPromotionPercent(cancelRewardPercent);
+                    resultRewardStr += string.Format(Singleton<LocalizeManager>.instance.Get("PromotionPercentUp"), cancelRewardValue);
+                    Singleton<GameManager>.instance.myPlayerInfo.AddPromotionPercent(cancelRewardValue);
                     break;
             }
             i++;
@@ -1682,8 +1664,7 @@ public class GameMain : MonoBehaviour
         {
             Singleton<PopupManager>.instance.Close<EventStoryPopup>();
             uiTop.Refresh();
-            bool isCheckGameEnd = Singleton<GameManager>.instance.CheckGameEnd(eGameEndType.EventStoryFail, eventStoryIndex);
-            if (isCheckGameEnd)
+            if (Singleton<GameManager>.instance.CheckGameEnd(eGameEndType.EventStoryFail, eventStoryIndex))
             {
                 ShowGameEnd(eGameEndType.EventStoryFail, eventStoryIndex);
             }
@@ -1789,9 +1770,8 @@ public class GameMain : MonoBehaviour
         foreach (string str in workArray)
         {
             string[] workInfo = str.Split(',');
-            string gradeStr = workInfo[0];
             // A malformed or out-of-range grade here throws, and the exception stops Awake.
-            int grade = int.Parse(gradeStr);
+            int grade = int.Parse(workInfo[0]);
             deskList[grade - 1].SetWorkListStr(str);
             deskList[grade - 1].DoWork();
         }
@@ -1802,7 +1782,7 @@ public class GameMain : MonoBehaviour
     /// </summary>
     private void CharactersInit()
     {
-        int cellCount = 0;
+        int lowCharImgIndex = 0;
         for (int i = 0; i < characterList.Count; i++)
         {
             Character character = characterList[i];
@@ -1819,13 +1799,13 @@ public class GameMain : MonoBehaviour
                 character.Init(Character.eState.StandBy);
             }
 
-            // Grades below 4 draw their look from a shared image list in order. cellCount counts
-            // only those characters.
+            // Grades below 4 draw their look from a shared image list in order. lowCharImgIndex
+            // counts only those characters.
             if ((int)character.grade < 4)
             {
-                int imgNum = Singleton<GameManager>.instance.GetLowCharImgNum(cellCount);
+                int imgNum = Singleton<GameManager>.instance.GetLowCharImgNum(lowCharImgIndex);
                 character.ChangeCharImg(string.Format("Character_03_{0:00}_1", imgNum));
-                cellCount++;
+                lowCharImgIndex++;
             }
             character.SetStartHelp(StartHelp);
             character.SetClickHelpCallback(ClickHelp);
@@ -2051,13 +2031,13 @@ public class GameMain : MonoBehaviour
         // 배너 광고를 불러오지 못했다면 배너광고를 다시 생성해준다.
         if (SA_Singleton<AndroidAdMobController>.instance.IsInited)
         {
-            if (!SA_Singleton<AndroidAdMobController>.instance.BannersUunitId.Equals(BANNERS_UNITY_ID))
+            if (!SA_Singleton<AndroidAdMobController>.instance.BannersUunitId.Equals(BANNER_UNIT_ID))
             {
-                SA_Singleton<AndroidAdMobController>.instance.SetBannersUnitID(BANNERS_UNITY_ID);
+                SA_Singleton<AndroidAdMobController>.instance.SetBannersUnitID(BANNER_UNIT_ID);
             }
-            if (!SA_Singleton<AndroidAdMobController>.instance.InterstisialUnitId.Equals(INTERSTITIAL_UNITY_ID))
+            if (!SA_Singleton<AndroidAdMobController>.instance.InterstisialUnitId.Equals(INTERSTITIAL_UNIT_ID))
             {
-                SA_Singleton<AndroidAdMobController>.instance.SetInterstisialsUnitID(INTERSTITIAL_UNITY_ID);
+                SA_Singleton<AndroidAdMobController>.instance.SetInterstisialsUnitID(INTERSTITIAL_UNIT_ID);
             }
             if (m_bottomAD != null)
             {
@@ -2068,7 +2048,7 @@ public class GameMain : MonoBehaviour
         }
         else
         {
-            SA_Singleton<AndroidAdMobController>.instance.Init(BANNERS_UNITY_ID, INTERSTITIAL_UNITY_ID);
+            SA_Singleton<AndroidAdMobController>.instance.Init(BANNER_UNIT_ID, INTERSTITIAL_UNIT_ID);
             if (m_bottomAD != null)
             {
                 SA_Singleton<AndroidAdMobController>.instance.DestroyBanner(m_bottomAD.id);
@@ -2148,9 +2128,9 @@ public class GameMain : MonoBehaviour
             case 3:
             case 5:
             case 6:
-                m_weatherGroup.gameObject.SetActive(false);
+                m_weatherGroup.SetActive(false);
                 m_weatherBackground.gameObject.SetActive(false);
-                m_weatherEffectGroup.gameObject.SetActive(false);
+                m_weatherEffectGroup.SetActive(false);
                 break;
             case 2:
                 int monthOnRain = System.DateTime.Now.Month;
@@ -2160,17 +2140,17 @@ public class GameMain : MonoBehaviour
                 {
                     return;
                 }
-                m_weatherGroup.gameObject.SetActive(true);
+                m_weatherGroup.SetActive(true);
                 m_weatherBackground.gameObject.SetActive(true);
                 m_weatherBackground.spriteName = "CompanyWeatherRain";
                 for (int i = 0; i < m_weatherEffectArr.Length; i++)
                 {
                     m_weatherEffectArr[i].Init(eWeatherType.Rain, i);
                 }
-                m_weatherEffectGroup.gameObject.SetActive(true);
+                m_weatherEffectGroup.SetActive(true);
                 break;
             case 4:
-                m_weatherGroup.gameObject.SetActive(true);
+                m_weatherGroup.SetActive(true);
                 // Seasonal particles are re-initialised only in April, October–November and
                 // January–February. In other months, only the groups are switched on.
                 int month = System.DateTime.Now.Month;
@@ -2199,7 +2179,7 @@ public class GameMain : MonoBehaviour
                         m_weatherEffectArr[i].Init(eWeatherType.Snow, i);
                     }
                 }
-                m_weatherEffectGroup.gameObject.SetActive(true);
+                m_weatherEffectGroup.SetActive(true);
                 break;
         }
     }
