@@ -237,9 +237,7 @@ public class PlayerInfo {
 			if(m_processingWorkCount - 0.1f > (int)m_processingWorkCount)
 			{
 
-				int currAdd = (int)m_processingWorkCount % 5;
-
-				if(currAdd == 0)
+				if((int)m_processingWorkCount % 5 == 0)
 				{
 					return (int)m_processingWorkCount + 1;
 				}
@@ -472,11 +470,10 @@ public class PlayerInfo {
 		SubGradeData subGradeData =  Singleton<GameManager>.instance.GetCurrSubGradeData();
 		if(subGradeData != null)
 		{
-			System.Collections.Generic.Dictionary<int, float> rewardListDict = subGradeData.rewardList;
 			// Dictionary keys are unique, so key 3 can add at most once.
-			foreach(int key in rewardListDict.Keys)
+			foreach(int key in subGradeData.rewardList.Keys)
 			{
-				if(key == 3)
+				if(key == (int)eSubGradeRewardType.SeverancePayDouble)
 				{
 					ret += value;
 				}
@@ -505,9 +502,8 @@ public class PlayerInfo {
 		// The divisor is the list count minus one, and the result is scaled to tenths and
 		// truncated. With 11 entries and 3 owned, 3/10 gives +3.
 		float percent = (float)retListCnt / (float)maxListCnt;
-		int intPercent = (int)(percent * 10);
 		
-		m_promotionPercent += intPercent;
+		m_promotionPercent += (int)(percent * 10);
 
 		if((int)Singleton<GameManager>.instance.myPlayerInfo.subGrade > (int)eSubGrade.None)
 		{
@@ -556,9 +552,8 @@ public class PlayerInfo {
 		int retListCnt = Singleton<GameManager>.instance.GetMyRetirementListCount();
 		int maxListCnt = Singleton<GameManager>.instance.retirementDataList.Count - 1;
 		float percent = (float)retListCnt / (float)maxListCnt;
-		int intPercent = (int)(percent * 10);
 
-		m_promotionPercent += intPercent;
+		m_promotionPercent += (int)(percent * 10);
 	}
 	
 	/// <summary>
@@ -802,9 +797,9 @@ public class PlayerInfo {
 		// 2 becomes 1. Grade data is read after the drop.
 		m_level = m_level + 1;
 
-		if(m_grade == 12)
+		if(m_grade == (int)eGrade.Employer)
 		{
-			m_grade = 1;
+			m_grade = (int)eGrade.Intern;
 		}
 		else
 		{

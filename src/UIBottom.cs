@@ -178,7 +178,7 @@ public class UIBottom : MonoBehaviour {
         string title = Singleton<LocalizeManager>.instance.Get("Adventure");
         Singleton<GameManager>.instance.SetGamePause();
 
-        if (m_myPlayerInfo.grade == 1)
+        if (m_myPlayerInfo.grade == (int)eGrade.Intern)
         {
             CommonPopup commonPopup = Singleton<PopupManager>.instance.Show<CommonPopup>();
             string desc = Singleton<LocalizeManager>.instance.Get("AdventureNotAvailable");
@@ -309,10 +309,10 @@ public class UIBottom : MonoBehaviour {
         if (m_partTimeJobPopup != null)
             m_partTimeJobPopup.Hide();
 
-        int percent = UnityEngine.Random.Range(1, 6);
+        int roll = UnityEngine.Random.Range(1, 6);
 
         // 경험치 보상
-        if (percent == 1 && m_myPlayerInfo.grade >= 4)
+        if (roll == 1 && m_myPlayerInfo.grade >= 4)
         {
             GradeData gradeData = Singleton<GameManager>.instance.GetMyGradeData();
             Singleton<GameManager>.instance.myPlayerInfo.AddExp(gradeData.partTimeJobRewardExp);
@@ -460,10 +460,8 @@ public class UIBottom : MonoBehaviour {
         m_partTimeJobPopup = null;
 
         // 게임 종료 체크
-        bool isEnd = Singleton<GameManager>.instance.CheckGameEnd(eGameEndType.TwoJob, 15);
-
         // 더블 파트타임 게임오버
-        if (isEnd)
+        if (Singleton<GameManager>.instance.CheckGameEnd(eGameEndType.TwoJob, 15))
         {
             if (m_gameEndCallback != null)
                 m_gameEndCallback(eGameEndType.TwoJob, 15);
@@ -479,12 +477,11 @@ public class UIBottom : MonoBehaviour {
             if (m_myPlayerInfo.subGrade == eSubGrade.None)
             {
                 SubGradeData subGradeData = Singleton<GameManager>.instance.GetSubGradeData(eSubGrade.PartTimeJobKing);
-                bool isOk = m_currPartTimeJobCount % subGradeData.checkNum == 0;
-                if (isOk)
+                if (m_currPartTimeJobCount % subGradeData.checkNum == 0)
                 {
-                    int ran = UnityEngine.Random.Range(1, 1001);
+                    int actionNum = UnityEngine.Random.Range(1, 1001);
 
-                    if (ran >= 1 && ran <= subGradeData.percent * 10)
+                    if (actionNum >= 1 && actionNum <= subGradeData.percent * 10)
                     {
                         if (m_startSubGradeCallback != null)
                             m_startSubGradeCallback(eSubGrade.PartTimeJobKing);
@@ -541,8 +538,7 @@ public class UIBottom : MonoBehaviour {
         }
 
         // 도감 New 표시
-        bool isExist = Singleton<GameManager>.instance.IsExistMyRetirementNew();
-        m_btnCollectionNewImg.gameObject.SetActive(isExist);
+        m_btnCollectionNewImg.gameObject.SetActive(Singleton<GameManager>.instance.IsExistMyRetirementNew());
 
         Singleton<GameManager>.instance.CheckPartTimeJobChargeTime();
         m_btnPartTimeJopNewImg.gameObject.SetActive( !Singleton<GameManager>.instance.isCheckPartTimeJobTime);
@@ -869,7 +865,7 @@ public class UIBottom : MonoBehaviour {
             if (m_UITopRefreshCallback != null)
                 m_UITopRefreshCallback();
         }
-        else if (m_myPlayerInfo.grade == 12)
+        else if (m_myPlayerInfo.grade == (int)eGrade.Employer)
         {
             SoundManager.instance.PlayEffect(eEffectSoundType.PromotionFail);
 
@@ -908,8 +904,7 @@ public class UIBottom : MonoBehaviour {
 
         m_startAdventureTimeLoop = true;
 
-        DateTime adventureChargeTime = Singleton<GameManager>.instance.adventureChargeTime;
-        TimeSpan ts = adventureChargeTime - DateTime.Now;
+        TimeSpan ts = Singleton<GameManager>.instance.adventureChargeTime - DateTime.Now;
         int second = (int)ts.TotalSeconds;
         Invoke("CheckAdventureTime", second);
     }
@@ -933,8 +928,7 @@ public class UIBottom : MonoBehaviour {
 
         m_startPartTimeJobTimeLoop = true;
 
-        DateTime partTimeJobChargeTime = Singleton<GameManager>.instance.partTimeJobChargeTime;
-        TimeSpan ts = partTimeJobChargeTime - DateTime.Now;
+        TimeSpan ts = Singleton<GameManager>.instance.partTimeJobChargeTime - DateTime.Now;
         int second = (int)ts.TotalSeconds;
         Invoke("CheckPartTimeJobTime", second);
     }

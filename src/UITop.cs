@@ -248,7 +248,7 @@ public class UITop : MonoBehaviour {
 
         // At grade 12 the voluntary retirement button and the my-company group take the place of
         // the promotion label and the other-company group.
-        if (m_myPlayerInfo.grade == 12)
+        if (m_myPlayerInfo.grade == (int)eGrade.Employer)
         {
             btnVolunteer.gameObject.SetActive(true);
             promotionPercentLabel.gameObject.SetActive(false);
@@ -297,8 +297,7 @@ public class UITop : MonoBehaviour {
 
         // On first use the tutorial is shown first, then marked as seen, and only then does the
         // settings popup open.
-        bool isTutorialCheck = GameManager.instance.GetTutorialCheck(9);
-        if(isTutorialCheck == false)
+        if(GameManager.instance.GetTutorialCheck(9) == false)
         {
             TutorialPopup tutorialPopup = PopupManager.instance.Show<TutorialPopup>(false);
             tutorialPopup.Init(9);
@@ -406,11 +405,7 @@ public class UITop : MonoBehaviour {
 
         // Taking a photo can end the game with a company secret leak; otherwise the normal camera
         // action runs.
-        bool isCompanySecretSpill = GameManager.instance.CheckGameEnd(
-            eGameEndType.CompanySecretSpill,
-            11);
-
-        if (isCompanySecretSpill == true)
+        if (GameManager.instance.CheckGameEnd(eGameEndType.CompanySecretSpill, 11) == true)
         {
             if (m_gameEndCallback != null)
             {
