@@ -113,13 +113,13 @@ public class Character : CharacterBase
 	//캐릭터 초기화
 	public void Init(eState state)
 	{
-		GradeData grade = GameManager.instance.GetGradeData(this.grade);
+		GradeData gradeData = GameManager.instance.GetGradeData(this.grade);
 
-		if (grade != null)
+		if (gradeData != null)
 		{
-			this.gradeStr = LocalizeManager.instance.Get(string.Format("GradeName{0:00}", grade.index));
-			this.m_helpMinTime = grade.helpMinTime;
-			this.m_helpMaxTime = grade.helpMaxTime;
+			this.gradeStr = LocalizeManager.instance.Get(string.Format("GradeName{0:00}", gradeData.index));
+			this.m_helpMinTime = gradeData.helpMinTime;
+			this.m_helpMaxTime = gradeData.helpMaxTime;
 		}
 
 		this.m_state = state;
@@ -261,8 +261,8 @@ public class Character : CharacterBase
 	{
 		// Counts the work this help would add. Example: with availableWork 3 and currWorkCount 3
 		// this gives 4, so the icon stays up, though the callback below still fires.
-		int workCount = GameManager.instance.myPlayerInfo.currWorkCount + 1;
-		GradeData grade = GameManager.instance.GetMyGradeData();
+		int nextWorkCount = GameManager.instance.myPlayerInfo.currWorkCount + 1;
+		GradeData gradeData = GameManager.instance.GetMyGradeData();
 
 		switch (this.m_state)
 		{
@@ -274,7 +274,7 @@ public class Character : CharacterBase
 
 			case eState.Helping:
 			case eState.Emergency:
-				if (this.m_isHelping && workCount <= grade.availableWork)
+				if (this.m_isHelping && nextWorkCount <= gradeData.availableWork)
 				{
 					this.ResetHelpIcon();
 					this.m_state = eState.StandBy;
@@ -424,9 +424,9 @@ public class Character : CharacterBase
 
 	public void EndFeverTime()
 	{
-		GradeData grade = GameManager.instance.GetGradeData(this.grade);
-		this.m_helpMinTime = grade.helpMinTime;
-		this.m_helpMaxTime = grade.helpMaxTime;
+		GradeData gradeData = GameManager.instance.GetGradeData(this.grade);
+		this.m_helpMinTime = gradeData.helpMinTime;
+		this.m_helpMaxTime = gradeData.helpMaxTime;
 
 		this.SetTime();
 
@@ -707,8 +707,7 @@ public class Character : CharacterBase
 
 					// An unanswered emergency counts toward the NotWork game end. If no end
 					// results, or no end callback is set, the not-work callback runs instead.
-					bool end = GameManager.instance.CheckGameEnd(eGameEndType.NotWork, 2);
-					if (end && this.m_gameEndCallback != null)
+					if (GameManager.instance.CheckGameEnd(eGameEndType.NotWork, 2) && this.m_gameEndCallback != null)
 					{
 						this.m_gameEndCallback(eGameEndType.NotWork, 2);
 					}
@@ -741,8 +740,7 @@ public class Character : CharacterBase
 					this.ResetSleepIcon();
 					this.m_state = eState.StandBy;
 
-					bool end = GameManager.instance.CheckGameEnd(eGameEndType.JuniorEmployeeNoWork, 9);
-					if (end && this.m_gameEndCallback != null)
+					if (GameManager.instance.CheckGameEnd(eGameEndType.JuniorEmployeeNoWork, 9) && this.m_gameEndCallback != null)
 					{
 						this.m_gameEndCallback(eGameEndType.JuniorEmployeeNoWork, 9);
 					}
@@ -771,8 +769,7 @@ public class Character : CharacterBase
 
 					// An unanswered event story is ended first, then the NoAnswer game end is
 					// checked. No not-work callback runs here.
-					bool end = GameManager.instance.CheckGameEnd(eGameEndType.NoAnswer, 4);
-					if (end && this.m_gameEndCallback != null)
+					if (GameManager.instance.CheckGameEnd(eGameEndType.NoAnswer, 4) && this.m_gameEndCallback != null)
 					{
 						this.m_gameEndCallback(eGameEndType.NoAnswer, 4);
 					}
@@ -786,7 +783,7 @@ public class Character : CharacterBase
 		int myGrade = GameManager.instance.myPlayerInfo.grade;
 		// charPosArr is indexed by grade minus one. Grade 0, or a grade past the array, leaves the
 		// position unchanged.
-		if (myGrade == 0 || myGrade > GameManager.instance.charPosArr.Length)
+		if (myGrade == (int)eGrade.None || myGrade > GameManager.instance.charPosArr.Length)
 		{
 			return;
 		}
@@ -794,7 +791,7 @@ public class Character : CharacterBase
 		Vector3 pos = GameManager.instance.charPosArr[myGrade - 1];
 		// Stands beside the player: 120 to the left at grade 12, otherwise 80 to the right.
 		// Example: grade 3 uses charPosArr[2] with x + 80.
-		if (myGrade == 12)
+		if (myGrade == (int)eGrade.Employer)
 		{
 			pos.x -= 120;
 		}
@@ -808,7 +805,7 @@ public class Character : CharacterBase
 
 	private void MoveToMyPosition()
 	{
-		if (this.grade == 0 || (int)this.grade > GameManager.instance.charPosArr.Length)
+		if (this.grade == eGrade.None || (int)this.grade > GameManager.instance.charPosArr.Length)
 		{
 			return;
 		}

@@ -27,13 +27,13 @@ public class CharacterAnimation : MonoBehaviour
 		}
 
 		m_delta += Time.deltaTime;
-		float rate = 1f / framesPerSecond;
-		if (m_delta < rate)
+		float frameTime = 1f / framesPerSecond;
+		if (m_delta < frameTime)
 		{
 			return;
 		}
 
-		m_delta -= rate;
+		m_delta -= frameTime;
 		m_frame = (m_frame + 1) % frameCount;
 		m_sprite.spriteName = namePrefix + "_" + (m_frame + 1);
 	}

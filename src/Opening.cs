@@ -133,8 +133,7 @@ public class Opening : MonoBehaviour
 						// practice.
 						Singleton<GameManager>.instance.SettingNotifications();
 						
-						Process thisproc = Process.GetCurrentProcess();
-						thisproc.Kill();
+						Process.GetCurrentProcess().Kill();
 
 						Application.Quit();						
 					});
@@ -241,13 +240,12 @@ public class Opening : MonoBehaviour
 
 		PromotionPopup popup = Singleton<PopupManager>.instance.Show<PromotionPopup>();
 
-		string handNumText = Singleton<LocalizeManager>.instance.Get( "ScreeningOfInterview" );
+		string screeningText = Singleton<LocalizeManager>.instance.Get( "ScreeningOfInterview" );
 		// The outcome is fixed here, before the popup animates. The popup's callback only decides
 		// which result screen follows.
-		bool isGameEnd = Singleton<GameManager>.instance.CheckGameEnd( eGameEndType.InterviewFail, 1 );
-		if( isGameEnd == false )
+		if( Singleton<GameManager>.instance.CheckGameEnd( eGameEndType.InterviewFail, 1 ) == false )
 		{
-			popup.Init( handNumText, ShowSuccessPopup );
+			popup.Init( screeningText, ShowSuccessPopup );
 
 			Singleton<GameManager>.instance.InitLowCharImgNumArr();			// 입사영상 랜덤 초기화
 
@@ -259,7 +257,7 @@ public class Opening : MonoBehaviour
 		}
 		else
 		{
-			popup.Init( handNumText, ShowFailPopup );
+			popup.Init( screeningText, ShowFailPopup );
 			
 			// On failure the level, interview fail count and retirement count go up by 1 each, and
 			// they are saved before any network calls.
@@ -497,8 +495,7 @@ public class Opening : MonoBehaviour
 	{
 		// The first time, the fail tutorial is shown. Its close callback marks it as seen and
 		// calls this method again with the same arguments to continue.
-		bool existTutorial = Singleton<GameManager>.instance.GetTutorialCheck( (int)eSceneViewType.FailPopup );
-		if( existTutorial == false )
+		if( Singleton<GameManager>.instance.GetTutorialCheck( (int)eSceneViewType.FailPopup ) == false )
 		{
 			TutorialPopup popup = Singleton<PopupManager>.instance.Show<TutorialPopup>();
 			popup.Init( (int)eSceneViewType.FailPopup );

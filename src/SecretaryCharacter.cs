@@ -17,8 +17,7 @@ public class SecretaryCharacter : MonoBehaviour
 		sprite.spriteName = string.Format("Character_04_{0:00}_1", Random.Range(1, 4));
 		sprite.MakePixelPerfect_x5();
 		
-		CharacterAnimation charactorAnimation = transform.GetComponent<CharacterAnimation>();
-		charactorAnimation.namePrefix = sprite.spriteName.Substring(0, sprite.spriteName.Length - 2);
+		transform.GetComponent<CharacterAnimation>().namePrefix = sprite.spriteName.Substring(0, sprite.spriteName.Length - 2);
 		
 		m_text.text = Singleton<LocalizeManager>.instance.Get("EmployerInComing");
 	}

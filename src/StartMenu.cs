@@ -69,7 +69,7 @@ public class StartMenu : MonoBehaviour
 			Singleton< GameManager >.instance.LoadGameData();
 
 			// Create Manager.
-			GameObject soundManger = Instantiate( Resources.Load( "Prefabs/SoundManager" ) ) as GameObject;
+			Instantiate( Resources.Load( "Prefabs/SoundManager" ) );
 		}
 
 		// Init GooglePlayConnection.
@@ -353,7 +353,7 @@ public class StartMenu : MonoBehaviour
 
 		// set.
 		Singleton< GameManager >.instance.SetIsNewGame( true );
-		Singleton< GameManager >.instance.SetPrevSceneNum( 0 );
+		Singleton< GameManager >.instance.SetPrevSceneNum( (int)eSceneType.StartMenu );
 
 		// 오프닝 스킵 여부 확인.
 		bool isSkipOpening = Convert.ToBoolean( EncryptedPlayerPrefs.GetInt( "isSkipOpening", 0 ) );
@@ -361,13 +361,13 @@ public class StartMenu : MonoBehaviour
 		{
 			// The scene loaded now differs from the one stored as next: skipping loads build index
 			// 2 with next set to 3.
-			Singleton< GameManager >.instance.SetNextSceneNum( 3 );	// Prologue Scene.
-			Application.LoadLevel( 2 );
+			Singleton< GameManager >.instance.SetNextSceneNum( (int)eSceneType.GameMain );
+			Application.LoadLevel( (int)eSceneType.Loading );
 		}
 		else
 		{
-			Singleton< GameManager >.instance.SetNextSceneNum( 1 );	// Opening Scene.
-			Application.LoadLevel( 1 );
+			Singleton< GameManager >.instance.SetNextSceneNum( (int)eSceneType.Opening );	// Opening Scene.
+			Application.LoadLevel( (int)eSceneType.Opening );
 		}
 	}
 
@@ -421,33 +421,33 @@ public class StartMenu : MonoBehaviour
 			return;
 		}
 
-		UISprite ts = titleTextList[0];
-		ts.gameObject.SetActive( true );
+		UISprite titleText = titleTextList[0];
+		titleText.gameObject.SetActive( true );
 
 		SoundManager.instance.PlayEffect( eEffectSoundType.TitleEffect01 );
 
 		switch( Singleton< LocalizeManager >.instance.currLanguage )
 		{
 			case LocalizeManager.eLanguageType.Japanese:
-				Vector3 pos = ts.transform.localPosition;
+				Vector3 pos = titleText.transform.localPosition;
 				pos.x = -156f;
-				ts.transform.localPosition = pos;
+				titleText.transform.localPosition = pos;
 				break;
 			default:
-				Vector3 pos2 = ts.transform.localPosition;
+				Vector3 pos2 = titleText.transform.localPosition;
 				pos2.x = 0f;
-				ts.transform.localPosition = pos2;
+				titleText.transform.localPosition = pos2;
 				break;
 		}
 
-		var tp = ts.GetComponent< TweenPosition >();
+		var tp = titleText.GetComponent< TweenPosition >();
 		if( tp == null )
 		{
 			return;
 		}
 		// The tween ends at the per-language position set just above, so this must follow the
 		// switch.
-		tp.to = ts.transform.localPosition;
+		tp.to = titleText.transform.localPosition;
 		tp.enabled = true;
 	}
 	
@@ -463,44 +463,44 @@ public class StartMenu : MonoBehaviour
 
 		SoundManager.instance.PlayEffect( eEffectSoundType.TitleEffect02 );
 
-		UISprite ts = titleTextList[1];
-		ts.gameObject.SetActive( true );
+		UISprite titleText = titleTextList[1];
+		titleText.gameObject.SetActive( true );
 
 		switch( Singleton< LocalizeManager >.instance.currLanguage )
 		{
 			case LocalizeManager.eLanguageType.Japanese:
 				{
-					Vector3 pos = ts.transform.localPosition;
+					Vector3 pos = titleText.transform.localPosition;
 					pos.y = -10f;
-					ts.transform.localPosition = pos;
+					titleText.transform.localPosition = pos;
 				}
 				break;
 			case LocalizeManager.eLanguageType.ChineseSimplified:
 			case LocalizeManager.eLanguageType.ChineseTraditional:
-				ts.transform.localPosition = Vector3.zero;
+				titleText.transform.localPosition = Vector3.zero;
 				break;
 			case LocalizeManager.eLanguageType.PortuguesePortugal:
 				{
-					Vector3 pos = ts.transform.localPosition;
+					Vector3 pos = titleText.transform.localPosition;
 					pos.y = -30f;
-					ts.transform.localPosition = pos;
+					titleText.transform.localPosition = pos;
 				}
 				break;
 			default:
 				{
-					Vector3 pos = ts.transform.localPosition;
+					Vector3 pos = titleText.transform.localPosition;
 					pos.y = -50f;
-					ts.transform.localPosition = pos;
+					titleText.transform.localPosition = pos;
 				}
 				break;
 		}
 
-		var ta = ts.GetComponent< TweenScale >();
-		if( ta == null )
+		var tweenScale = titleText.GetComponent< TweenScale >();
+		if( tweenScale == null )
 		{
 			return;
 		}
-		ta.enabled = true;
+		tweenScale.enabled = true;
 	}
 
 	/// <summary>
@@ -564,12 +564,12 @@ public class StartMenu : MonoBehaviour
 		{
 			UISprite cloud = cloudList[i];
 
-			float size = -500f;
+			float leftEdgeX = -500f;
 			// Wraps at x < -500 to x = 500, then steps left. For example, -500.1 becomes 500, then
 			// 499.85 with a 0.15 step.
-			if( cloud.transform.localPosition.x < size )
+			if( cloud.transform.localPosition.x < leftEdgeX )
 			{
-				cloud.transform.localPosition = new Vector3( -size, cloud.transform.localPosition.y );
+				cloud.transform.localPosition = new Vector3( -leftEdgeX, cloud.transform.localPosition.y );
 			}
 			
 			Vector3 pos = cloud.transform.localPosition;
