@@ -92,10 +92,10 @@ public class AdventureChargePopup : UIBase
 
 			ADChargeLabel.gameObject.SetActive(true);
 
-			TimeSpan remainTimeSpan2 = Singleton<GameManager>.instance.adventureADChargeTime - DateTime.Now;
+			TimeSpan adRemainTimeSpan = Singleton<GameManager>.instance.adventureADChargeTime - DateTime.Now;
 			this.ADChargeLabel.text = Singleton<LocalizeManager>.instance.Get( "NextTo" );
 			// This label is set once here and is not counted down by Update.
-			this.ADChargeLabel.text += string.Format(" {0:00}:{1:00}", remainTimeSpan2.Minutes, remainTimeSpan2.Seconds);
+			this.ADChargeLabel.text += string.Format(" {0:00}:{1:00}", adRemainTimeSpan.Minutes, adRemainTimeSpan.Seconds);
 		}
 		else
 		{

@@ -36,9 +36,9 @@ public class AdventureConfirmPopup : UIBase
 		this.titleLabel.text = title;
 
 		string desc = Singleton<LocalizeManager>.instance.Get( "DoYouWantToStartAdventure" );
-		string str = Singleton<LocalizeManager>.instance.Get( "RemainCount" );
+		string remainCountFormat = Singleton<LocalizeManager>.instance.Get( "RemainCount" );
 		// RemainCount is a format string whose {0} receives the number of adventures left.
-		desc = desc + '\n' + string.Format( str, Singleton<GameManager>.instance.myPlayerInfo.numOfPossibleAdventure );
+		desc = desc + '\n' + string.Format( remainCountFormat, Singleton<GameManager>.instance.myPlayerInfo.numOfPossibleAdventure );
 
 		this.descLabel.text = desc;
 		this.descLable2.text = desc;

@@ -60,8 +60,8 @@ public class RankingPopup : UIBase
 		if(!m_loginState)
 		{
 			Singleton<PopupManager>.instance.AddHistoryPopup(gameObject);
-			CommonPopup item = Singleton<PopupManager>.instance.Show<CommonPopup>(true);
-			item.Init(Singleton<LocalizeManager>.instance.Get("LoginRequired"),
+			CommonPopup commonPopup = Singleton<PopupManager>.instance.Show<CommonPopup>(true);
+			commonPopup.Init(Singleton<LocalizeManager>.instance.Get("LoginRequired"),
 					Singleton<LocalizeManager>.instance.Get("LoginRequiredDesc"), string.Empty, OnClickLogIn, CommonPopup.ButtonType.Two);
 		}
 		else if(GooglePlayConnection.state == GPConnectionState.STATE_CONNECTED)
@@ -71,8 +71,8 @@ public class RankingPopup : UIBase
 		else
 		{
 			Singleton<PopupManager>.instance.AddHistoryPopup(gameObject);
-			CommonPopup item = Singleton<PopupManager>.instance.Show<CommonPopup>(true);
-			item.Init(Singleton<LocalizeManager>.instance.Get("GoogleLoginRequired"),
+			CommonPopup commonPopup = Singleton<PopupManager>.instance.Show<CommonPopup>(true);
+			commonPopup.Init(Singleton<LocalizeManager>.instance.Get("GoogleLoginRequired"),
 					Singleton<LocalizeManager>.instance.Get("GoogleLoginRequiredDesc"));
 		}
 	}
@@ -82,8 +82,8 @@ public class RankingPopup : UIBase
 		if(!m_loginState)
 		{
 			Singleton<PopupManager>.instance.AddHistoryPopup(gameObject);
-			CommonPopup item = Singleton<PopupManager>.instance.Show<CommonPopup>(true);
-			item.Init(Singleton<LocalizeManager>.instance.Get("LoginRequired"),
+			CommonPopup commonPopup = Singleton<PopupManager>.instance.Show<CommonPopup>(true);
+			commonPopup.Init(Singleton<LocalizeManager>.instance.Get("LoginRequired"),
 					Singleton<LocalizeManager>.instance.Get("LoginRequiredDesc"), string.Empty, OnClickLogIn, CommonPopup.ButtonType.Two);
 		}
 		else if(GooglePlayConnection.state == GPConnectionState.STATE_CONNECTED)
@@ -93,8 +93,8 @@ public class RankingPopup : UIBase
 		else
 		{
 			Singleton<PopupManager>.instance.AddHistoryPopup(gameObject);
-			CommonPopup item = Singleton<PopupManager>.instance.Show<CommonPopup>(true);
-			item.Init(Singleton<LocalizeManager>.instance.Get("GoogleLoginRequired"),
+			CommonPopup commonPopup = Singleton<PopupManager>.instance.Show<CommonPopup>(true);
+			commonPopup.Init(Singleton<LocalizeManager>.instance.Get("GoogleLoginRequired"),
 					Singleton<LocalizeManager>.instance.Get("GoogleLoginRequiredDesc"));
 		}
 	}
@@ -118,8 +118,8 @@ public class RankingPopup : UIBase
 		else
 		{
 			Singleton<PopupManager>.instance.AddHistoryPopup(gameObject);
-			CommonPopup item = Singleton<PopupManager>.instance.Show<CommonPopup>(true);
-			item.Init(Singleton<LocalizeManager>.instance.Get("GoogleLoginRequired"),
+			CommonPopup commonPopup = Singleton<PopupManager>.instance.Show<CommonPopup>(true);
+			commonPopup.Init(Singleton<LocalizeManager>.instance.Get("GoogleLoginRequired"),
 					Singleton<LocalizeManager>.instance.Get("GoogleLoginRequiredDesc"));
 		}
 	}
@@ -205,8 +205,8 @@ public class RankingPopup : UIBase
 		if(isClickBtnLogout)
 		{
 			Singleton<PopupManager>.instance.AddHistoryPopup(gameObject);
-			CommonPopup item = Singleton<PopupManager>.instance.Show<CommonPopup>(true);
-			item.Init(Singleton<LocalizeManager>.instance.Get("LoginSuccess"),
+			CommonPopup commonPopup = Singleton<PopupManager>.instance.Show<CommonPopup>(true);
+			commonPopup.Init(Singleton<LocalizeManager>.instance.Get("LoginSuccess"),
 			          Singleton<LocalizeManager>.instance.Get("LoginSuccessDesc"));
 		}
 
@@ -220,8 +220,8 @@ public class RankingPopup : UIBase
 		if(isClickBtnLogout)
 		{
 			Singleton<PopupManager>.instance.AddHistoryPopup(gameObject);
-			CommonPopup item = Singleton<PopupManager>.instance.Show<CommonPopup>(true);
-			item.Init(Singleton<LocalizeManager>.instance.Get("Logout"),
+			CommonPopup commonPopup = Singleton<PopupManager>.instance.Show<CommonPopup>(true);
+			commonPopup.Init(Singleton<LocalizeManager>.instance.Get("Logout"),
 			          Singleton<LocalizeManager>.instance.Get("LogoutDesc"));
 		}
 

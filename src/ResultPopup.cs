@@ -141,8 +141,8 @@ public class ResultPopup : UIBase
 		if(m_severancePay > 0 && !Singleton<GameManager>.instance.showShopItem && !Singleton<GameManager>.instance.buyDoubleSeverancePay)
 		{
 			Singleton<GameManager>.instance.SetShowShopItem(true);
-			CommonPopup item = Singleton<PopupManager>.instance.Show<CommonPopup>(false);
-			item.Init(Singleton<LocalizeManager>.instance.Get("ShowShopItemTitle"),
+			CommonPopup commonPopup = Singleton<PopupManager>.instance.Show<CommonPopup>(false);
+			commonPopup.Init(Singleton<LocalizeManager>.instance.Get("ShowShopItemTitle"),
 			          Singleton<LocalizeManager>.instance.Get("ShowShopItemDesc"), string.Empty, OnClickBuySeverancePay, CommonPopup.ButtonType.Two);
 		}
 		else
@@ -172,16 +172,15 @@ public class ResultPopup : UIBase
 		charInfoLabel.text = string.Format(Singleton<LocalizeManager>.instance.Get("FinalGrade"), m_gradeStr);
 		charInfoLabel.text += "\n";
 	
-		bool hasSubGradeReward3 = false;
+		bool hasSeverancePayDoubleReward = false;
 		if(m_subGrade > 0)
 		{
 			SubGradeData subGradeData = Singleton<GameManager>.instance.GetSubGradeData(m_subGrade);
-			Dictionary<int, float> dic = subGradeData.rewardList;
-			foreach(int key in dic.Keys)
+			foreach(int key in subGradeData.rewardList.Keys)
 			{
-				if(key == 3)
+				if(key == (int)eSubGradeRewardType.SeverancePayDouble)
 				{
-					hasSubGradeReward3 = true;
+					hasSeverancePayDoubleReward = true;
 					break;
 				}
 			}
@@ -210,7 +209,7 @@ public class ResultPopup : UIBase
 		case eGameEndType.EventStoryFail:
 			if(Singleton<GameManager>.instance.buyDoubleSeverancePay)
 			{
-				if(hasSubGradeReward3)
+				if(hasSeverancePayDoubleReward)
 				{
 					charInfoLabel.text += Singleton<LocalizeManager>.instance.Get("SeverancePayTriple") + m_severancePay;
 				}
@@ -221,7 +220,7 @@ public class ResultPopup : UIBase
 			}
 			else
 			{
-				if(hasSubGradeReward3)
+				if(hasSeverancePayDoubleReward)
 				{
 					charInfoLabel.text += Singleton<LocalizeManager>.instance.Get("SeverancePayDouble") + m_severancePay;
 				}
@@ -237,7 +236,7 @@ public class ResultPopup : UIBase
 			{
 				if(Singleton<GameManager>.instance.buyDoubleSeverancePay)
 				{
-					if(hasSubGradeReward3)
+					if(hasSeverancePayDoubleReward)
 					{
 						charInfoLabel.text += Singleton<LocalizeManager>.instance.Get("SeverancePayTriple") + m_severancePay;
 					}
@@ -248,7 +247,7 @@ public class ResultPopup : UIBase
 				}
 				else
 				{
-					if(hasSubGradeReward3)
+					if(hasSeverancePayDoubleReward)
 					{
 						charInfoLabel.text += Singleton<LocalizeManager>.instance.Get("SeverancePayDouble") + m_severancePay;
 					}
@@ -265,7 +264,7 @@ public class ResultPopup : UIBase
 			{
 				if(Singleton<GameManager>.instance.buyDoubleSeverancePay)
 				{
-					if(hasSubGradeReward3)
+					if(hasSeverancePayDoubleReward)
 					{
 						charInfoLabel.text += Singleton<LocalizeManager>.instance.Get("SeverancePayTriple") + m_severancePay;
 					}
@@ -276,7 +275,7 @@ public class ResultPopup : UIBase
 				}
 				else
 				{
-					if(hasSubGradeReward3)
+					if(hasSeverancePayDoubleReward)
 					{
 						charInfoLabel.text += Singleton<LocalizeManager>.instance.Get("SeverancePayDouble") + m_severancePay;
 					}

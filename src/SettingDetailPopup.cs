@@ -45,17 +45,17 @@ public class SettingDetailPopup : UIBase
 			if (obj == null)
 				continue;
 			
-			SettingDetailItem cmp = obj.GetComponent<SettingDetailItem>();
+			SettingDetailItem item = obj.GetComponent<SettingDetailItem>();
 			
-			if (cmp == null)
+			if (item == null)
 				continue;
 			
-			cmp.Init(data.text, data.isTitle, data.group);
+			item.Init(data.text, data.isTitle, data.group);
 			
 			// Reparenting keeps the world scale, so scale is reset to one to stop items inheriting
 			// the prefab's size under the grid.
-			cmp.transform.parent = grid.transform;
-			cmp.transform.localScale = new Vector3(1f, 1f, 1f);
+			item.transform.parent = grid.transform;
+			item.transform.localScale = new Vector3(1f, 1f, 1f);
 		}
 	}
 	

@@ -41,12 +41,12 @@ public class SettingPopup : UIBase {
 	public void OnClickSound() {
 		SoundManager.instance.PlayEffect(eEffectSoundType.MenuClick);
 
-		bool setting = GameManager.instance.settingSound;
-		GameManager.instance.SetSettingSound(!setting);
+		bool wasSoundOn = GameManager.instance.settingSound;
+		GameManager.instance.SetSettingSound(!wasSoundOn);
 
 		// The stored setting is the value before the toggle, so true means sound was on and is now
 		// turned off.
-		if (setting)
+		if (wasSoundOn)
 			SoundManager.instance.StopBGM(eSceneType.GameMain);
 		else
 			SoundManager.instance.PlayBGM(eSceneType.GameMain);
@@ -86,13 +86,13 @@ public class SettingPopup : UIBase {
 				}
 				else if(GooglePlayConnection.state == GPConnectionState.STATE_DISCONNECTED) {
 					PopupManager.instance.AddHistoryPopup(this.gameObject);
-					CommonPopup popup2 = PopupManager.instance.Show<CommonPopup>(true);
-					popup2.Init(LocalizeManager.instance.Get("LoginRequired"), LocalizeManager.instance.Get("LoginRequiredDesc"), string.Empty, OnClickLogIn, CommonPopup.ButtonType.Two);
+					CommonPopup loginPopup = PopupManager.instance.Show<CommonPopup>(true);
+					loginPopup.Init(LocalizeManager.instance.Get("LoginRequired"), LocalizeManager.instance.Get("LoginRequiredDesc"), string.Empty, OnClickLogIn, CommonPopup.ButtonType.Two);
 				}
 				else {
 					PopupManager.instance.AddHistoryPopup(this.gameObject);
-					CommonPopup popup2 = PopupManager.instance.Show<CommonPopup>(true);
-					popup2.Init(LocalizeManager.instance.Get("GoogleLoginRequired"), LocalizeManager.instance.Get("GoogleLoginRequiredDesc"));
+					CommonPopup loginPopup = PopupManager.instance.Show<CommonPopup>(true);
+					loginPopup.Init(LocalizeManager.instance.Get("GoogleLoginRequired"), LocalizeManager.instance.Get("GoogleLoginRequiredDesc"));
 				}
 			});
 		}
@@ -101,8 +101,7 @@ public class SettingPopup : UIBase {
 	public void OnClickPush() {
 		SoundManager.instance.PlayEffect(eEffectSoundType.MenuClick);
 
-		bool setting = GameManager.instance.settingPush;
-		GameManager.instance.SetSettingPush(!setting);
+		GameManager.instance.SetSettingPush(!GameManager.instance.settingPush);
 
 		btnPushLabel.text = GameManager.instance.settingPush ? LocalizeManager.instance.Get("On") : LocalizeManager.instance.Get("Off");
 	}
@@ -196,9 +195,8 @@ public class SettingPopup : UIBase {
 		Debug.Log("StartMenu:: ActionAvailableGameSavesLoaded - " + result.message + ", isSuccess:" + result.isSuccess);
 
 		if(result.isSuccess) {
-			int count = GooglePlaySavedGamesManager.instance.AvailableGameSaves.Count; 
 			// An empty list counts as a failed load even though the request succeeded.
-			if(count <= 0) {
+			if(GooglePlaySavedGamesManager.instance.AvailableGameSaves.Count <= 0) {
 				PopupManager.instance.AddHistoryPopup(this.gameObject);
 				CommonPopup popup = PopupManager.instance.Show<CommonPopup>(true);
 				popup.Init(LocalizeManager.instance.Get("LoadFail"), LocalizeManager.instance.Get("LoadFailDesc"));
@@ -238,16 +236,16 @@ public class SettingPopup : UIBase {
 			PopupManager.instance.AddHistoryPopup(this.gameObject);
 			CommonPopup popup = PopupManager.instance.Show<CommonPopup>(true);
 			popup.Init(LocalizeManager.instance.Get("LoadSuccess"), LocalizeManager.instance.Get("LoadSuccessDesc"), string.Empty, () => {
-				// These steps run inside the confirm callback, ahead of Application.LoadLevel(2),
+				// These steps run inside the confirm callback, ahead of loading the loader scene,
 				// which unloads this scene and this popup with it.
 				GameManager.instance.SetGameResume();
 
 				GameManager.instance.SaveGameData();
 
-				GameManager.instance.SetPrevSceneNum(3);
-				GameManager.instance.SetNextSceneNum(3);
+				GameManager.instance.SetPrevSceneNum((int)eSceneType.GameMain);
+				GameManager.instance.SetNextSceneNum((int)eSceneType.GameMain);
 
-				Application.LoadLevel(2);
+				Application.LoadLevel((int)eSceneType.Loading);
 			});
 		}
 

@@ -81,7 +81,7 @@ public class ShopPopup : UIBase
 
     private void AddItems()
     {
-        int priceStrIndex = UnityEngine.Random.Range(0, 4);
+        int backImgRandomNum = UnityEngine.Random.Range(0, 4);
 
         int count = Singleton<GameManager>.instance.GetShopItemDataListCount();
         for (int i = 0; i < count; i++)
@@ -108,7 +108,7 @@ public class ShopPopup : UIBase
                 case "buy_gold_100000": isClearItem = false; break;
             }
             
-            shopItemEntity.Init(shopItemData.index, priceStrIndex, LocalizeManager.instance.Get(string.Format("ShopItem{0:00}", shopItemData.index)), shopItemData.priceStr, isClearItem, OnClickShopPopupItem);
+            shopItemEntity.Init(shopItemData.index, backImgRandomNum, LocalizeManager.instance.Get(string.Format("ShopItem{0:00}", shopItemData.index)), shopItemData.priceStr, isClearItem, OnClickShopPopupItem);
             shopItemEntity.transform.parent = grid.transform;
             shopItemEntity.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
 
@@ -265,7 +265,7 @@ public class ShopPopup : UIBase
         Screenshot.ReadPixels(new Rect(0, 0, 10, 10), 0, 0);
         Screenshot.Apply();
 
-        long TotalPlayedTime = (long)20 * 1000;
+        long TotalPlayedTime = 20 * 1000;
         string currentSaveName = "snapshotTemp-" + UnityEngine.Random.Range(1, 281).ToString();
         string description = "Modified data at: " + System.DateTime.Now.ToString("MM/dd/yyyy H:mm:ss");
         

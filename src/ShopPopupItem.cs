@@ -21,11 +21,11 @@ public class ShopPopupItem : MonoBehaviour {
 	
 	public delegate void OnClickBuyCallback(int _index);
 		
-	public void Init(int index, int backImgRandomNum, string changeMoney, string priceStr, bool isAlreadyBuy, OnClickBuyCallback callback) {
+	public void Init(int index, int backImgRandomNum, string title, string priceStr, bool isAlreadyBuy, OnClickBuyCallback callback) {
 		
 		m_index = index;
 		
-		titleLabel.text = changeMoney;
+		titleLabel.text = title;
 		priceLabel.text = priceStr;
 		
 		m_onClickBuyCallback = callback;
@@ -40,10 +40,10 @@ public class ShopPopupItem : MonoBehaviour {
 		if(index >= 3) {
 			goldIcon.SetActive(true);
 			
-			Vector3 temp = titleLabel.transform.localPosition;
-			temp.x += 10.0f;
+			Vector3 titlePos = titleLabel.transform.localPosition;
+			titlePos.x += 10.0f;
 			
-			titleLabel.transform.localPosition = temp;
+			titleLabel.transform.localPosition = titlePos;
 		} else {
 			goldIcon.SetActive(false);
 		}
@@ -52,9 +52,9 @@ public class ShopPopupItem : MonoBehaviour {
 		// neighbouring indices always differ. With offset 2, index 0 takes theme 2 and index 3
 		// takes theme 1. A negative sum gives a negative remainder, which matches no case and
 		// keeps the existing sprites.
-		int imgRandomNum = (index + backImgRandomNum) % 4;
+		int themeIndex = (index + backImgRandomNum) % 4;
 		
-		switch(imgRandomNum) {
+		switch(themeIndex) {
 			case 0:
 				btnBuySprite.spriteName = "Btn_Pink";
 				backSprite.spriteName = "UpgradeBack01";

@@ -148,7 +148,7 @@ public class TutorialPopup : UIBase
 					{
 						// Here "Img_EndText01" is used as a format string numbered 1 to 4. From
 						// the fifth "EndText" sprite onward, all are hidden.
-						int i = 0;
+						int endTextIndex = 0;
 						for( int j=0; j<sprites.Length; j++ )
 						{
 							UISprite sprite = sprites[j];
@@ -158,13 +158,13 @@ public class TutorialPopup : UIBase
 								continue;
 							}
 
-							if( i == 4 )
+							if( endTextIndex == 4 )
 							{
 								sprite.gameObject.SetActive( false );
 							}
 							else
 							{
-								sprite.spriteName = string.Format( text, i + 1 );
+								sprite.spriteName = string.Format( text, endTextIndex + 1 );
 								sprite.MakePixelPerfect_x5();
 								sprite.gameObject.SetActive( true );
 
@@ -172,7 +172,7 @@ public class TutorialPopup : UIBase
 								{
 									sprite.width = 180;
 								}
-								i++;
+								endTextIndex++;
 							}
 						}
 					}

@@ -18,8 +18,8 @@ public class UIBase : MonoBehaviour
         Destroy(gameObject);
         // This strips the 7-character "(Clone)" suffix that Instantiate adds. Names shorter than 7
         // characters would throw.
-        string name = gameObject.name.Substring(0, gameObject.name.Length - 7);
-        PopupManager.instance.RemovePopup(name);
+        string popupName = gameObject.name.Substring(0, gameObject.name.Length - 7);
+        PopupManager.instance.RemovePopup(popupName);
 
         PopupManager.instance.RemoveHistoryPopup(gameObject);
         PopupManager.instance.ShowHistoryPopup();

@@ -21,7 +21,7 @@ public class UpgradePopup : UIBase
     System.Action m_refreshAction = null;
 
     //========================================================================================================
-    public new void Start()
+    public void Start()
     {
         SoundManager.instance.PlayEffect(eEffectSoundType.PopupOpen);
 

@@ -35,9 +35,9 @@ public class UpgradeViewItem : MonoBehaviour
         // The row's look cycles through four skins by index plus a per-list offset, so
         // neighbouring rows differ. Example: index 5 with offset 2 gives 7 % 4 = 3, the Confirm /
         // Back04 skin. The four cases cover every result only when the sum is not negative.
-        int ranNum = (index + backImgRandomNum) % 4;
+        int skinIndex = (index + backImgRandomNum) % 4;
 
-        switch (ranNum)
+        switch (skinIndex)
         {
             case 0:
                 btnBuySprite.spriteName = "Btn_Pink";

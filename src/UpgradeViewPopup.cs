@@ -135,8 +135,7 @@ public class UpgradeViewPopup : UIBase
 			}
 
 			// The "+1" makes the row at compareIndex enabled but not yet complete.
-			bool isComplete = (i+1) <= compareIndex ? true : false;
-			upgradeViewItem.SetComplete(isComplete);
+			upgradeViewItem.SetComplete((i+1) <= compareIndex);
 		}
 
 		// The money label is refreshed here because every purchase ends by calling this method.
@@ -150,7 +149,7 @@ public class UpgradeViewPopup : UIBase
 
 		Dictionary<int, AdventureData> adventureDataList = Singleton<GameManager>.instance.adventureDataList;
 
-		foreach(AdventureData ad in adventureDataList.Values)
+		foreach(AdventureData adventureData in adventureDataList.Values)
 		{
 			GameObject itemGo = GameObject.Instantiate (scrollViewItem) as GameObject;
 			if (itemGo == null) {
@@ -164,7 +163,7 @@ public class UpgradeViewPopup : UIBase
 
 			// The title key is the data index padded to two digits. Index 3 gives
 			// "AdventureTitle03".
-			upgradeViewItem.Init (ad.index, directionIndex, eUpgradeButtonType.Adventure, Singleton<LocalizeManager>.instance.Get(string.Format("AdventureTitle{0:00}", ad.index)), ad.requireMoney.ToString(), OnClickUpgradeViewItem);
+			upgradeViewItem.Init (adventureData.index, directionIndex, eUpgradeButtonType.Adventure, Singleton<LocalizeManager>.instance.Get(string.Format("AdventureTitle{0:00}", adventureData.index)), adventureData.requireMoney.ToString(), OnClickUpgradeViewItem);
 			// The item is parented to the grid and its scale is reset to 1 so that parenting does
 			// not leave it with a different scale.
 			upgradeViewItem.transform.parent = grid.transform;
