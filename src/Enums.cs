@@ -33,8 +33,7 @@ public enum eSubGrade
 	Devil = 4,
 }
 
-// The same numbering as PlayerInfo.grade. The code names ranks 1, 2 and 12; the others are
-// named after a plain company ladder.
+// The same numbering as PlayerInfo.grade.
 public enum eGrade
 {
 	None = 0,

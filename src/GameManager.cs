@@ -877,7 +877,7 @@ public class GameManager : Singleton<GameManager>
 
 	public SubGradeData GetCurrSubGradeData()
 	{
-		// PlayerInfo holds the live sub-grade; its resets touch only its own copy.
+		// The live sub-grade is PlayerInfo's.
 		if(m_myPlayerInfo == null)
 		{
 			return null;

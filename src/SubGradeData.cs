@@ -19,22 +19,16 @@ public class SubGradeData {
 		// The reward string is comma-separated type=value pairs, e.g. "1=5,3=1". Pieces without
 		// '=' are skipped. A non-number throws, and a repeated type throws from Dictionary.Add.
 		// Values are read with the invariant culture, so "0.5" is a half on every device.
-		string[] typecheck = reward.Split(',');
-
-		foreach(string item in typecheck)
+		foreach(string item in reward.Split(','))
 		{
-			string[] typevalue = item.Split('=');
+			string[] pair = item.Split('=');
 
-			if(typevalue.Length <= 1)
+			if(pair.Length <= 1)
 			{
 				continue;
 			}
 
-			string type = typevalue[0];
-			string value = typevalue[1];
-			int typevalue1 = int.Parse(type);
-			float typevalue2 = float.Parse(value, System.Globalization.CultureInfo.InvariantCulture);
-			m_rewardList.Add(typevalue1, typevalue2);
+			m_rewardList.Add(int.Parse(pair[0]), float.Parse(pair[1], System.Globalization.CultureInfo.InvariantCulture));
 		}
 	}
 

@@ -2,8 +2,7 @@ using UnityEngine;
 
 public static class UISpriteExtensions
 {
-	// Sizes the sprite to five times its source pixels. With no atlas here, MakePixelPerfect keeps
-	// the current size, so that is the pixel size.
+	// Sizes the sprite to five times its pixel-perfect size.
 	public static void MakePixelPerfect_x5(this UISprite sprite)
 	{
 		sprite.MakePixelPerfect();

@@ -162,14 +162,14 @@ public class XMLManager : Singleton<XMLManager>
 
 		foreach(string item in row.GetAttribute(name).Split(','))
 		{
-			string[] typevalue = item.Split('=');
+			string[] pair = item.Split('=');
 
-			if(typevalue.Length <= 1)
+			if(pair.Length <= 1)
 			{
 				continue;
 			}
 
-			rewardList.Add(int.Parse(typevalue[0], CultureInfo.InvariantCulture), float.Parse(typevalue[1], CultureInfo.InvariantCulture));
+			rewardList.Add(int.Parse(pair[0], CultureInfo.InvariantCulture), float.Parse(pair[1], CultureInfo.InvariantCulture));
 		}
 
 		return rewardList;
