@@ -101,7 +101,7 @@ public static class Scenes
 	private static void BuildLoading()
 	{
 		GameObject root = Builder.Child(null, "UI Root");
-		Builder.Add(Builder.Child(root, "Loading"), typeof(GameMain).Assembly.GetType("Loading"));
+		Builder.Make<Loading>(root, "Loading");
 	}
 
 	private static void BuildGameMain()

@@ -4,12 +4,11 @@ using UnityEngine;
 using Xunit;
 using static TestSupport;
 
-/// <summary>The bottom menu's jobs (upgrades, adventure, part-time job) and the shop, played in the office.</summary>
-public class MenuJobsTests
+/// <summary>The bottom menu (upgrades, adventure, part-time job) and the shop, played in the office.</summary>
+public class MenuPlayTests
 {
 	private static PlayerInfo Player { get { return GameManager.instance.myPlayerInfo; } }
 
-	// The developer button's promotion, as many grades as asked.
 	// Opens one row of an upgrade list and confirms its purchase; back to the upgrade menu.
 	private static void BuyFirstRow(string list, int price)
 	{

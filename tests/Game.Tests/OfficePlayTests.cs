@@ -3,8 +3,8 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The office jobs: work, lower grades, promotion, fever time, weather and the developer buttons.</summary>
-public class OfficeJobsTests
+/// <summary>The office: work, lower grades, promotion, fever time, weather and the developer buttons.</summary>
+public class OfficePlayTests
 {
 	private static GameMain Main { get { return UnityEngine.Object.FindObjectOfType<GameMain>(); } }
 	private static PlayerInfo Me { get { return GameManager.instance.myPlayerInfo; } }

@@ -5,8 +5,8 @@ using UnityEngine;
 using Xunit;
 using static TestSupport;
 
-/// <summary>The service jobs: settings, ranking, ads, achievements and leaderboards, and the save.</summary>
-public class ServiceJobsTests
+/// <summary>The services: settings, ranking, ads, achievements and leaderboards, and the save.</summary>
+public class ServicePlayTests
 {
 	private static PlayerInfo Player { get { return GameManager.instance.myPlayerInfo; } }
 
@@ -19,7 +19,6 @@ public class ServiceJobsTests
 		Engine.Step();
 	}
 
-	// The developer button's promotion, as many grades as asked.
 	// Waits for the first call for help and takes the work onto the player's desk.
 	private static void TakeHelp()
 	{
@@ -179,15 +178,15 @@ public class ServiceJobsTests
 		Engine.Step();
 		Engine.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 		AndroidAdMobController ads = SA_Singleton<AndroidAdMobController>.instance;
-		int shown = 0;
-		ads.OnInterstitialOpened += () => shown++;
+		int interstitialsShown = 0;
+		ads.OnInterstitialOpened += () => interstitialsShown++;
 		Assert.Equal(1, ShownBanners(ads));
 
 		// No video ad to be had: the interstitial stands in and the job pays.
 		Tap("UIBottom.OnClickPartTimeJob");
 		Tap("TutorialPopup.Close");
 		Tap("PartTimeJobPopup.OnClickOk");
-		Assert.Equal(1, shown);
+		Assert.Equal(1, interstitialsShown);
 		// The interstitial's close puts a new banner in the failed one's place.
 		int banner = Assert.Single(ads.banners).id;
 		Assert.Contains("Part-Time Job Done", Screen());
@@ -197,7 +196,7 @@ public class ServiceJobsTests
 		Engine.PressKey(KeyCode.Escape);
 		Engine.Step();
 		Tap("GameEndPopup.OnClickOk");
-		Assert.Equal(2, shown);
+		Assert.Equal(2, interstitialsShown);
 		// That banner has loaded, so this close does not build another.
 		Assert.Equal(banner, Assert.Single(ads.banners).id);
 		Tap("TutorialPopup.Close");
@@ -224,7 +223,7 @@ public class ServiceJobsTests
 		Engine.PressKey(KeyCode.Escape);
 		Engine.Step();
 		Tap("GameEndPopup.OnClickOk");
-		Assert.Equal(2, shown);
+		Assert.Equal(2, interstitialsShown);
 		Assert.Empty(Engine.exceptions);
 	}
 

@@ -5,7 +5,7 @@ using Xunit;
 using static TestSupport;
 
 /// <summary>The start menu, the languages, the clear button, the interview and the tutorials, played as the player does.</summary>
-public class StartJobsTests
+public class StartPlayTests
 {
 	private static GameManager gm
 	{

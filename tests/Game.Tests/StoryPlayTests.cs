@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>Event stories and sub-grades, the endings, the collection and the camera, played as the player does.</summary>
-public class StoryJobsTests
+public class StoryPlayTests
 {
 	private static GameManager Gm { get { return GameManager.instance; } }
 
